@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class Change_Animation : MonoBehaviour
+{
+    private float currentTime;
+    private Animator anim;
+    public float idleTime = 0.1f;
+    // Use this for initialization
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+        // The first dance can start only after idleTime has passed.
+        currentTime = Time.time + idleTime;
+    }
+
+    void FixedUpdate()
+    {
+        // Dance starts when no key was pressed this step and forward input is at most 0.1,
+        // rechecked every idleTime seconds.
+        if (!Input.anyKeyDown && anim.GetFloat("InputVertical") <= 0.1f && Time.time > currentTime)
+        {
+            anim.SetBool("Dance", true);
+            currentTime = Time.time + idleTime;
+        }
+        if (Input.anyKeyDown)
+        {
+            // Dance is cleared only while that named state is actually playing.
+            if (anim.GetCurrentAnimatorStateInfo(0).IsName("Wave Hip Hop Dance"))
+            {
+                anim.SetBool("Dance", false);
+            }
+        }
+    }
+}

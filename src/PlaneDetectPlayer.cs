@@ -1,0 +1,123 @@
+using UnityEngine;
+using TagLevelSystem;
+using CnControls;
+using UnityStandardAssets.ImageEffects;
+using Invector.CharacterController;
+using UnityEngine.UI;
+public class PlaneDetectPlayer : MonoBehaviour {
+
+	public GameObject HeliCam;
+	public GameObject DriveButton;
+	GameObject temp;
+	bool NotOnTerrain;
+	RaycastHit hit;
+
+	// Update is called once per frame
+	void Update()
+	{
+		// Vertical input only acts after the fly button; positive input moves down, negative up,
+		// with climbing allowed only below 45.
+		if (!firstclickonfly)
+		{
+			if (this.transform .root .transform.position.y <45 && CnInputManager.GetAxis("Vertical")>0)
+			{
+				this.transform.root.transform.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * -10 * Time.deltaTime);
+			}
+			else	if (CnInputManager.GetAxis("Vertical")<0)
+				{
+					this.transform.root.transform.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * -10 * Time.deltaTime);
+				}
+			this.transform.root.transform.Rotate(Vector3.up * CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
+		}
+
+		// Once flying, the plane moves forward 10 units per second continuously.
+		if (!firstclickonflyPlane)
+			this.transform.root.transform.Translate(Vector3.forward *  10 * Time.deltaTime);
+	}
+
+	/// <summary>
+	/// Both flags start true and only onClickFlyPlane clears them, once.
+	/// </summary>
+	bool firstclickonfly= true;
+	bool firstclickonflyPlane= true;
+
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.tag =="Player")
+		{
+			temp = other.gameObject;
+			DriveButton.SetActive(true);
+		}
+	}
+	void OnTriggerExit(Collider other)
+	{
+		if (other.tag == "Player")
+		{
+			temp = null;
+			DriveButton.SetActive(false);
+		}
+	}
+
+	public void OnClickDrivePlane()
+	{
+		GameUI.flyID = 2;
+
+		// The helicopter camera follows the plane's root.
+		HeliCam.GetComponent<FollowTargetCamera>().Target = this.transform.root.gameObject.transform;
+		GameObject mainParent = this.gameObject;
+
+		// No children means the player is not on board yet, so this click boards; otherwise it
+		// exits.
+		if (mainParent.transform.childCount == 0)
+		{
+			temp = GameObject.FindGameObjectWithTag("Player");
+			// false keeps local values, so the player's old world position becomes an offset from
+			// this object.
+			temp.transform.SetParent(mainParent.transform, false);
+			// A single MoveTowards step per click; at 60 fps it moves only 0.05 units.
+			temp.transform.position = Vector3.MoveTowards(temp.transform.position, mainParent.transform.position, Time.deltaTime * 3);
+			temp.transform.rotation = Quaternion.RotateTowards(temp.transform.rotation, mainParent.transform.rotation, Time.deltaTime * 250);
+			this.transform.root.GetComponent<Rigidbody>().useGravity = false;
+		}
+		else
+		{
+			temp = GameObject.FindGameObjectWithTag("Player");
+			temp.transform.SetParent(null, true);
+			// Resets scale after unparenting, where the world scale was kept.
+			temp.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+			temp.transform.position = mainParent.transform.position;
+			temp.transform.rotation = Quaternion.identity;
+			this.transform.root.GetComponent<Rigidbody>().useGravity = true;
+		}
+
+		// While HeliCam is inactive the player is disabled and the heli camera turned on; when
+		// active, the reverse.
+		ComponentsStatus(HeliCam.activeSelf);
+	}
+
+	public void ComponentsStatus(bool active)
+    {
+		// Player physics turns kinematic and its collider off while seated, so it rides with the
+		// plane.
+		AIContoller.manager.playerCamera.GetComponent<Camera>().enabled = active;
+		temp.GetComponent<vThirdPersonController>().enabled = active;
+		temp.GetComponent<Rigidbody>().isKinematic = !active;
+		temp.GetComponent<Collider>().enabled = active;
+		HeliCam.SetActive(!active);
+
+		if (active)
+		{
+			// Cleared on exit so later triggers start fresh.
+			temp = null;
+		}
+	}
+
+	public void onClickFlyPlane()
+	{
+		if (firstclickonflyPlane)
+		{
+			firstclickonfly = false;
+			firstclickonflyPlane = false;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class PoliceHeliPointHandler : MonoBehaviour {
+	public GameObject Heli;
+	
+	void Update()
+	{
+		// When no helicopter remains under this point, clear the wanted level and spawn a
+		// replacement.
+		if(transform.childCount<1)
+		{
+			PlayerWantedLevelHandler.wantedlevel=0;
+			GameObject _heli= GameObject.Instantiate(Heli) as GameObject;
+			_heli.transform.SetParent(gameObject.transform);
+			GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerWantedLevelHandler>().Heli=_heli;
+
+		}
+	}
+	public PoliceHeliPointHandler () {}
+}

@@ -1,0 +1,88 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RCCGetInCAr : MonoBehaviour {
+
+    public GameObject CarCamera;
+    public GameObject PlayerCamera;
+    public Button RideButton;
+    GameObject temp;
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+    void Start()
+    {
+
+    }
+
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag == "HandleTrigger")
+        {
+            // Remembers the last handle touched; leaving it hides the button but keeps the car for
+            // riding and getting out.
+            temp = other.gameObject;
+            RideButton.gameObject.SetActive(true);
+        }
+
+
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject.tag == "HandleTrigger")
+        {
+            RideButton.gameObject.SetActive(false);
+        }
+    }
+
+
+
+
+
+    public void OnClickRideCar()
+    {
+        // These driving components are destroyed, not disabled, so getting out can only re-enable
+        // them if the car has other copies.
+        Destroy(temp.transform.root.GetComponent<VehicleControl>());
+        Destroy(temp.transform.root.GetComponent<AIVehicle>());
+        Destroy(temp.transform.root.GetComponent<CarComponents>());
+        transform.SetParent(temp.transform.root,true);       
+        // Shrinks the character to fit inside the car; getting out restores scale 0.5.
+        transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
+        transform.GetComponent<Invector.CharacterController.vThirdPersonController>().enabled = false;
+        CarCamera.GetComponent<RCCCarCamera>().playerCar = temp.transform.root;
+        CarCamera.SetActive(true);
+        // Physics and collision are off while seated so the body does not push against the car it
+        // is parented to.
+        transform.GetComponent<Rigidbody>().isKinematic = true;
+        transform.GetComponent<Collider>().enabled = false;
+        PlayerCamera.SetActive(false);        
+        temp.transform.root.GetComponent<RCCCarControllerV2>().canControl = true;
+        temp.transform.root.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
+
+    }
+
+    public void OnClickUnRideCar()
+    {
+        // Passing false keeps the local values, so the position is set again just below.
+        transform.SetParent(null,false);
+        transform.position = temp.gameObject.transform.position;
+        transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        transform.GetComponent<Invector.CharacterController.vThirdPersonController>().enabled = true;
+        CarCamera.SetActive(false);
+        transform.GetComponent<Rigidbody>().isKinematic = false;
+        transform.GetComponent<Collider>().enabled = true;
+        PlayerCamera.SetActive(true);
+        temp.transform.root.GetComponent<RCCCarControllerV2>().canControl = false;
+        temp.transform.root.GetComponent<RCCCarControllerV2>().KillOrStartEngine();
+
+        temp.transform.root.GetComponent<VehicleControl>().enabled = true;
+        temp.transform.root.GetComponent<AIVehicle>().enabled = true;
+        temp.transform.root.GetComponent<CarComponents>().enabled = true;
+    }
+}

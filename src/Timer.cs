@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Timer : MonoBehaviour
+{
+    public GameObject GameOver;
+    public Image cooldown;
+    public Text value;
+    public bool coolingDown;
+    public float waitTime;
+    float temp;
+
+
+    void OnEnable()
+    {
+        temp = waitTime;
+    }
+
+    void Update()
+    {
+        if (coolingDown)
+        {
+            // Drains the fill from 1 to 0 over waitTime seconds, e.g. 30 seconds loses about 0.033
+            // per second.
+            cooldown.fillAmount -= 1 / waitTime * Time.deltaTime;
+            temp -= Time.deltaTime;
+            value.text = string.Empty + (int)temp;
+        }
+        // Checked even when not cooling down, so an empty fill ends the mission right away.
+        if (cooldown.fillAmount < 0.01)
+        {
+            transform.parent.parent.gameObject.SetActive(false);
+            GameOver.SetActive(true);            
+        }
+    }
+}
