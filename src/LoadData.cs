@@ -122,7 +122,7 @@ public class LoadData : MonoBehaviour
 
     /// <summary>
     /// Store items the player does not own are added if the inventory lacks them. Owned weapons get
-    /// their matching ammo instead, with the amount read from playerstats under the weapon id.
+    /// their matching ammo instead, with the amount read from playerstats under the ammo id.
     /// </summary>
     public void OnClickStore()
     {
@@ -161,11 +161,11 @@ public class LoadData : MonoBehaviour
                             break;
                         case 10:
                             ItemReference ammo = new ItemReference(14);
-                            // With no stat under the weapon id, the ammo keeps the amount it was
+                            // With no stat under the ammo id, the ammo keeps the amount it was
                             // constructed with.
-                            if (data.playerstats.ContainsKey(item.id.ToString()))
+                            if (data.playerstats.ContainsKey(ammo.id.ToString()))
                             {
-                                ammo.amount = int.Parse(data.playerstats[item.id.ToString()]);
+                                ammo.amount = int.Parse(data.playerstats[ammo.id.ToString()]);
 
                             }
                             itemManager.AddItem(ammo, false);
@@ -173,36 +173,36 @@ public class LoadData : MonoBehaviour
                             break;
                         case 16:
                             ItemReference rockets = new ItemReference(18);
-                            if (data.playerstats.ContainsKey(item.id.ToString()))
+                            if (data.playerstats.ContainsKey(rockets.id.ToString()))
                             {
-                                rockets.amount = int.Parse(data.playerstats[item.id.ToString()]);
+                                rockets.amount = int.Parse(data.playerstats[rockets.id.ToString()]);
 
                             }
                             itemManager.AddItem(rockets, false);
                             break;
                         case 12:
                             ItemReference shotgun = new ItemReference(17);
-                            if (data.playerstats.ContainsKey(item.id.ToString()))
+                            if (data.playerstats.ContainsKey(shotgun.id.ToString()))
                             {
-                                shotgun.amount = int.Parse(data.playerstats[item.id.ToString()]);
+                                shotgun.amount = int.Parse(data.playerstats[shotgun.id.ToString()]);
 
                             }
                             itemManager.AddItem(shotgun, false);
                             break;
                         case 15:
                             ItemReference sniper = new ItemReference(19);
-                            if (data.playerstats.ContainsKey(item.id.ToString()))
+                            if (data.playerstats.ContainsKey(sniper.id.ToString()))
                             {
-                                sniper.amount = int.Parse(data.playerstats[item.id.ToString()]);
+                                sniper.amount = int.Parse(data.playerstats[sniper.id.ToString()]);
 
                             }
                             itemManager.AddItem(sniper, false);
                             break;
                         case 11:
                             ItemReference smg = new ItemReference(13);
-                            if (data.playerstats.ContainsKey(item.id.ToString()))
+                            if (data.playerstats.ContainsKey(smg.id.ToString()))
                             {
-                                smg.amount = int.Parse(data.playerstats[item.id.ToString()]);
+                                smg.amount = int.Parse(data.playerstats[smg.id.ToString()]);
 
                             }
                             itemManager.AddItem(smg, false);
@@ -323,6 +323,7 @@ public class LoadData : MonoBehaviour
             data.playerstats.Remove(stat);
         }
         data.playerstats.Add(stat, number.ToString());
+        PlayerWantedLevelHandler.wantedlevel++;
 
         if (data.internet)
         {
@@ -390,6 +391,7 @@ public class LoadData : MonoBehaviour
             data.playerstats.Remove(stat);
         }
         data.playerstats.Add(stat, number.ToString());
+        PlayerWantedLevelHandler.wantedlevel++;
 
         if (data.internet)
         {

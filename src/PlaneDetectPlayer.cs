@@ -1,7 +1,5 @@
 using UnityEngine;
-using TagLevelSystem;
 using CnControls;
-using UnityStandardAssets.ImageEffects;
 using Invector.CharacterController;
 using UnityEngine.UI;
 public class PlaneDetectPlayer : MonoBehaviour {

@@ -29,9 +29,10 @@ public class PoliceCarGunFocus : MonoBehaviour
             {
                 if (hit.transform.root.tag == "Player")
                 {
-                    hit.transform.root.SendMessage("Damage", 1f, SendMessageOptions.DontRequireReceiver);                   
+                    hit.transform.root.SendMessage("Damage", 1, SendMessageOptions.DontRequireReceiver);                   
                 }
             }
         }
+        x++;
     }
 }

@@ -108,9 +108,9 @@ public class TakeDamageFromPlayer : MonoBehaviour {
 
 
 
-            // Only health below zero counts as destroyed. Stats update and the object removes
-            // itself after 5 seconds.
-            if (health < 0)
+            // Only health below zero counts as destroyed, once: the DestorySelf added below marks it.
+            // Stats update and the object removes itself.
+            if (health < 0 && !GetComponent<DestorySelf>())
             {
                 if (gameObject.tag == "Human")
                 {
