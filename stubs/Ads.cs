@@ -58,6 +58,5 @@ namespace ChartboostSDK
         public static bool isInitialized() => initialized;
         public static void cacheInterstitial(CBLocation location) => cached.Add(location);
         public static void showInterstitial(CBLocation location) => shown.Add(location);
-        public static void Reset() { initialized = false; cached.Clear(); shown.Clear(); }
     }
 }

@@ -52,11 +52,6 @@ namespace Facebook.Unity
         /// <summary>For the host: the account that a login signs in to.</summary>
         public static void SetStandInUser(string id, string name) => user = (id, name);
 
-        public static void Reset()
-        {
-            user = null; IsInitialized = false; AccessToken.CurrentAccessToken = null; asked.Clear();
-        }
-
         internal static string UserOfToken(string token) =>
             AccessToken.CurrentAccessToken?.TokenString == token ? AccessToken.CurrentAccessToken.UserId : null;
 

@@ -39,8 +39,6 @@ namespace PlayFab
             Players.Add(p);
             return p;
         }
-
-        public static void Reset() { Catalog.Clear(); Players.Clear(); PlayFabClientAPI.session = null; }
     }
 
     public static class PlayFabClientAPI

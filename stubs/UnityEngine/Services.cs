@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static double now, fixedTime;
+        static double now;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale = 1f;
@@ -33,7 +33,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            now = fixedTime = 0; deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0;
+            now = 0; deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0;
             timeScale = 1f;
         }
     }
