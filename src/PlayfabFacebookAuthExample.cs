@@ -159,18 +159,14 @@ public class PlayfabFacebookAuthExample : MonoBehaviour
     }
 
     /// <summary>
-    /// Graph API answer to the picture request: the picture is shown, written to profilepic.png,
-    /// and the menu is asked to load the new file.
+    /// Graph API answer to the picture request: the picture is written to profilepic.png and the
+    /// menu is asked to show the new file.
     /// </summary>
     public void GetFacebookPic(IGraphResult result)
     {
         if (result.Error != null || result.Texture == null)
         {
             return;
-        }
-        if (profile_img != null)
-        {
-            profile_img.sprite = Sprite.Create(result.Texture, new Rect(0, 0, result.Texture.width, result.Texture.height), new Vector2(0.5f, 0.5f));
         }
         Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "profilepic.png"), result.Texture.EncodeToPNG());
