@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Engine.Reset();
+        Directory.CreateDirectory(folder);
         foreach (Type type in typeof(LoadData).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
         {
             if (type.Namespace != null && type.Namespace.StartsWith("UnityEngine")) continue;
@@ -35,10 +36,7 @@ public abstract class GameTest : IDisposable
         UnityEngine.Random.InitState(7);
     }
 
-    public void Dispose()
-    {
-        if (Directory.Exists(folder)) Directory.Delete(folder, true);
-    }
+    public void Dispose() => Directory.Delete(folder, true);
 
     /// <summary>Starts the game as a player would: scene 0, whose profile opens the menu.</summary>
     protected static PlayfabFacebookAuthExample StartGame()
@@ -55,21 +53,16 @@ public abstract class GameTest : IDisposable
         if (facebookId != null) Facebook.Unity.FB.SetStandInUser(facebookId, name);
     }
 
-    /// <summary>An active GameObject; under a parent when one is given.</summary>
-    protected static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged")
+    protected static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged", bool active = true)
     {
         GameObject go = Scenes.Make(name, parent, tag);
-        go.SetActive(true);
+        go.SetActive(active);
         return go;
     }
 
     /// <summary>An inactive GameObject holding T, whose fields are set before it wakes.</summary>
-    protected static T Sleeping<T>(string name, GameObject parent = null, string tag = "Untagged") where T : Component
-    {
-        GameObject go = Scenes.Make(name, parent, tag);
-        go.SetActive(false);
-        return go.AddComponent<T>();
-    }
+    protected static T Sleeping<T>(string name, GameObject parent = null, string tag = "Untagged") where T : Component =>
+        Obj(name, parent, tag, false).AddComponent<T>();
 
     protected static T With<T>(GameObject go) where T : Component => go.AddComponent<T>();
     protected static Text Label(string name, GameObject parent) => Obj(name, parent).AddComponent<Text>();

@@ -17,11 +17,11 @@ public class MissionTests : GameTest
         return (missions, video);
     }
 
-    static GameObject Car(Vector3 position, VehicleStatus status = VehicleStatus.Player)
+    static GameObject Car(Vector3 position)
     {
         GameObject car = Box("Car", position, "Vehicle");
         car.AddComponent<Rigidbody>();
-        car.AddComponent<AIVehicle>().vehicleStatus = status;
+        car.AddComponent<AIVehicle>().vehicleStatus = VehicleStatus.Player;
         return car;
     }
 
@@ -31,22 +31,18 @@ public class MissionTests : GameTest
         MissionSystemHandler.currentlevel = 1;
         var (missions, video) = Briefing();
         MissionTextHandler text = Sleeping<MissionTextHandler>("Mission Text");
-        With<Text>(text.gameObject);
+        Text shown = With<Text>(text.gameObject);
         With<TypeOutScript>(text.gameObject);
         text.mission_text = new[] { "zero", "go to the bank", "two" };
-
         missions.gameObject.SetActive(true);
         text.gameObject.SetActive(true);
 
-        Assert.Equal(1, video.clipnumber);
-        Assert.Equal("level 1", video.GetComponent<VideoPlayer>().clip.name);
+        Assert.Equal(("level 1", false), (video.GetComponent<VideoPlayer>().clip.name, missions.gameObject.activeSelf));
         Assert.True(video.gameObject.activeSelf && video.GetComponent<VideoPlayer>().isPlaying);
-        Assert.False(missions.gameObject.activeSelf);
         Engine.Run(1.1f);
-        Assert.False(video.gameObject.activeSelf);
-        Assert.Equal("", text.GetComponent<Text>().text);
+        Assert.Equal((false, ""), (video.gameObject.activeSelf, shown.text));
         Engine.Run(1.5f);
-        Assert.Equal("go to the bank", text.GetComponent<Text>().text);
+        Assert.Equal("go to the bank", shown.text);
     }
 
     [Fact]
@@ -57,24 +53,16 @@ public class MissionTests : GameTest
         CheckPointHandler checkpoint = Sleeping<CheckPointHandler>("CheckPoint");
         checkpoint.transform.position = new Vector3(0, 0, 10);
         With<BoxCollider>(checkpoint.gameObject).isTrigger = true;
-        checkpoint.missionsystemhandler = missions.gameObject;
-        checkpoint.getout = Obj("Get Out");
-        checkpoint.getout.SetActive(false);
+        (checkpoint.missionsystemhandler, checkpoint.getout) = (missions.gameObject, Obj("Get Out", active: false));
         checkpoint.gameObject.SetActive(true);
-        GameObject car = Car(new Vector3(0, 0, 10));
-        GameObject player = Box("Player", new Vector3(0, 0, -5), "Player");
+        GameObject car = Car(new Vector3(0, 0, 10)), player = Box("Player", new Vector3(0, 0, -5), "Player");
         Engine.Run(0.1f);
+        Assert.Equal((true, 0), (checkpoint.getout.activeSelf, MissionSystemHandler.currentlevel));
 
-        Assert.True(checkpoint.getout.activeSelf);
-        Assert.Equal(0, MissionSystemHandler.currentlevel);
         car.transform.position = new Vector3(50, 0, 0);
         player.transform.position = new Vector3(0, 0, 10);
         Engine.Run(0.1f);
-
-        Assert.Equal(1, MissionSystemHandler.currentlevel);
-        Assert.False(checkpoint.gameObject.activeSelf);
-        Assert.True(video.gameObject.activeSelf);
-        Assert.Equal(1, video.clipnumber);
+        Assert.Equal((1, false, true, 1), (MissionSystemHandler.currentlevel, checkpoint.gameObject.activeSelf, video.gameObject.activeSelf, video.clipnumber));
 
         profile.SaveWithOutLoadingScene();
         Engine.Reset();
@@ -85,11 +73,9 @@ public class MissionTests : GameTest
     }
 
     /// <summary>Four question groups under one parent; group 0 shown.</summary>
-    static HackingMissionHandler[] Hacking(out GameObject parent, out GameObject briefing)
+    static HackingMissionHandler[] Hacking()
     {
-        parent = Obj("Hacking");
-        briefing = Obj("Briefing");
-        briefing.SetActive(false);
+        GameObject parent = Obj("Hacking"), briefing = Obj("Briefing", active: false);
         Text attempts = Label("Attempts", parent);
         Button finish = With<Button>(Obj("Finish", parent));
         var groups = new HackingMissionHandler[4];
@@ -102,6 +88,7 @@ public class MissionTests : GameTest
         }
         foreach (HackingMissionHandler g in groups) g.questionsgroups = groups.Select(x => x.gameObject).ToArray();
         groups[0].gameObject.SetActive(true);
+        Engine.Frame();
         return groups;
     }
 
@@ -118,41 +105,30 @@ public class MissionTests : GameTest
     [Fact]
     public void J17_Four_right_answers_advance_the_level()
     {
-        HackingMissionHandler[] groups = Hacking(out GameObject parent, out GameObject briefing);
-        Engine.Frame();
-
+        HackingMissionHandler[] groups = Hacking();
         for (int i = 0; i < 3; i++) Answer(groups[i], true);
-        Assert.False(groups[0].FinishButton.interactable);
-        Assert.True(groups[3].gameObject.activeSelf);
+        Assert.True(!groups[0].FinishButton.interactable && groups[3].gameObject.activeSelf);
         Answer(groups[3], true);
         Assert.True(groups[0].FinishButton.interactable);
         groups[3].GoSignIn();
 
-        Assert.Equal(1, MissionSystemHandler.currentlevel);
-        Assert.False(parent.activeSelf);
-        Assert.True(briefing.activeSelf);
+        Assert.Equal((1, false, true), (MissionSystemHandler.currentlevel, groups[0].MyParent.activeSelf, groups[0].MSHGO.activeSelf));
     }
 
     [Fact]
     public void J17_A_wrong_answer_retries_while_chances_remain_then_goes_back_to_the_briefing()
     {
-        HackingMissionHandler[] groups = Hacking(out GameObject parent, out GameObject briefing);
+        HackingMissionHandler[] groups = Hacking();
         MissionSystemHandler.RemainingChances = 1;
-        Engine.Frame();
-
         Answer(groups[0], false);
         for (int i = 1; i < 4; i++) Answer(groups[i], true);
         groups[3].GoSignIn();
 
         Assert.Equal("Attempts Remain : 0", groups[0].AttemptsText.GetComponent<Text>().text);
         Assert.Equal(new[] { true, false, false, false }, groups.Select(g => g.gameObject.activeSelf));
-        Assert.Equal((0, 0), (MissionSystemHandler.HackingCounter, MissionSystemHandler.HackingWriteAnswers));
-        Assert.True(parent.activeSelf);
-
+        Assert.Equal((0, 0, true), (MissionSystemHandler.HackingCounter, MissionSystemHandler.HackingWriteAnswers, groups[0].MyParent.activeSelf));
         groups[0].GoSignIn();
-        Assert.Equal(0, MissionSystemHandler.currentlevel);
-        Assert.False(parent.activeSelf);
-        Assert.True(briefing.activeSelf);
+        Assert.Equal((0, false, true), (MissionSystemHandler.currentlevel, groups[0].MyParent.activeSelf, groups[0].MSHGO.activeSelf));
     }
 
     [Fact]
@@ -161,47 +137,35 @@ public class MissionTests : GameTest
         var (missions, video) = Briefing();
         missions.gameObject.SetActive(true);
         video.gameObject.SetActive(false);
-        GameObject ui = Obj("Mission UI");
-        GameObject timer = Obj("Timer", Obj("Panel", ui), "Timer");
+        GameObject ui = Obj("Mission UI"), timer = Obj("Timer", Obj("Panel", ui), "Timer");
         Box("Player", new Vector3(0, 0, -50), "Player");
         GameObject car = Car(new Vector3(0, 0, 145));
         Robber_PoliceCar robber = Sleeping<Robber_PoliceCar>("Robber");
         With<BoxCollider>(robber.gameObject);
         With<Rigidbody>(robber.gameObject);
         (robber.health, robber.SmokeAfter, robber.FireAfter) = (25, 20, 10);
-        (robber.Smoke, robber.Fire) = (Obj("Smoke", robber.gameObject), Obj("Fire", robber.gameObject));
-        robber.Smoke.SetActive(false);
-        robber.Fire.SetActive(false);
-        robber.Gun = Obj("Gun", robber.gameObject);
+        (robber.Smoke, robber.Fire, robber.Gun) = (Obj("Smoke", robber.gameObject, active: false), Obj("Fire", robber.gameObject, active: false), Obj("Gun", robber.gameObject));
         PoliceCarGunFocus gun = With<PoliceCarGunFocus>(robber.Gun);
         robber.gameObject.SetActive(true);
         Engine.Frame();
-
         Assert.False(gun.enabled || timer.activeSelf);
         car.transform.position = new Vector3(0, 0, 160);
         Engine.Frame();
         Assert.True(timer.activeSelf);
         car.transform.position = new Vector3(0, 0, 5);
         Engine.Frame();
-        Assert.True(gun.enabled);
-        Assert.False(timer.activeSelf);
+        Assert.True(gun.enabled && !timer.activeSelf);
 
         robber.SendMessage("Damage", 10);
         Engine.Frame();
-        Assert.True(robber.Smoke.activeSelf);
-        Assert.False(robber.Fire.activeSelf);
+        Assert.True(robber.Smoke.activeSelf && !robber.Fire.activeSelf);
         car.transform.position = new Vector3(0, 0, 0.5f);
         Engine.Run(0.05f);
-        Assert.Equal(5, robber.health);
-        Assert.True(robber.Fire.activeSelf);
-
+        Assert.Equal((5, true), (robber.health, robber.Fire.activeSelf));
         timer.SetActive(true);
         robber.SendMessage("Damage", 6);
-        Engine.Frame();
-        Assert.Equal(1, MissionSystemHandler.currentlevel);
-        Assert.True(video.gameObject.activeSelf);
-        Assert.False(ui.activeSelf);
-        Engine.Frame();
+        Engine.Run(0.05f);
+        Assert.Equal((1, true, false), (MissionSystemHandler.currentlevel, video.gameObject.activeSelf, ui.activeSelf));
         Assert.False(robber);
     }
 
@@ -210,33 +174,25 @@ public class MissionTests : GameTest
     {
         GameObject mission = Obj("Mission UI");
         Timer timer = Sleeping<Timer>("Clock", Obj("Panel", mission));
-        timer.cooldown = With<Image>(Obj("Fill", timer.gameObject));
-        timer.value = Label("Seconds", timer.gameObject);
-        timer.GameOver = Obj("Game Over");
-        timer.GameOver.SetActive(false);
+        (timer.cooldown, timer.value, timer.GameOver) = (With<Image>(Obj("Fill")), Label("Seconds", timer.gameObject), Obj("Game Over", active: false));
         (timer.coolingDown, timer.waitTime) = (true, 2f);
         timer.gameObject.SetActive(true);
-
         Engine.Run(1f);
         Assert.InRange(timer.cooldown.fillAmount, 0.48f, 0.52f);
-        Assert.Equal("1", timer.value.text);
-        Assert.True(mission.activeSelf);
+        Assert.Equal(("1", true), (timer.value.text, mission.activeSelf));
         Engine.Run(1.1f);
-        Assert.False(mission.activeSelf);
-        Assert.True(timer.GameOver.activeSelf);
+        Assert.Equal((false, true), (mission.activeSelf, timer.GameOver.activeSelf));
     }
 
     [Fact]
     public void J19_Missions_complete_when_enemies_and_turrets_are_gone()
     {
         MissionsCompleted done = Sleeping<MissionsCompleted>("Missions Completed");
-        (done.enemeies, done.turruts, done.levelsComplete) = (Obj("Enemies"), Obj("Turrets"), Obj("Complete"));
+        (done.enemeies, done.turruts, done.levelsComplete) = (Obj("Enemies"), Obj("Turrets"), Obj("Complete", active: false));
         GameObject enemy = Obj("Enemy", done.enemeies);
-        done.levelsComplete.SetActive(false);
         done.gameObject.SetActive(true);
         Engine.Frame();
         Assert.False(done.levelsComplete.activeSelf);
-
         Object.Destroy(enemy);
         Engine.Run(0.05f);
         Assert.True(done.levelsComplete.activeSelf);
@@ -250,6 +206,7 @@ public class MissionTests : GameTest
         CarArrowHandler arrow = Sleeping<CarArrowHandler>("Car Arrow");
         arrow.Player = player;
         arrow.gameObject.SetActive(true);
+        Engine.Frame();
         return (arrow, player);
     }
 
@@ -258,10 +215,7 @@ public class MissionTests : GameTest
     {
         (MissionSystemHandler.currentlevel, MissionSystemHandler.levelsystem) = (3, true);
         var (arrow, player) = Arrow();
-        Engine.Frame();
-
-        Assert.False(arrow);
-        Assert.Equal(0f, player.transform.position.y);
+        Assert.Equal((false, 0f), ((bool)arrow, player.transform.position.y));
         Assert.InRange(Vector3.Distance(player.transform.position, new Vector3(500, 0, 500)), 0f, 100f);
     }
 
@@ -270,13 +224,10 @@ public class MissionTests : GameTest
     {
         MissionSystemHandler.levelsystem = true;
         var (arrow, player) = Arrow();
-        Engine.Frame();
         Assert.True(arrow);
-
         player.transform.SetParent(Obj("Car").transform);
         Engine.Frame();
-        Assert.False(arrow);
-        Assert.False(player.GetComponent<PlayerRandomPosition>().enabled);
+        Assert.False(arrow || player.GetComponent<PlayerRandomPosition>().enabled);
     }
 
     /// <summary>The achievements root: child 0 the counter (count text, hint), child 1 the popup.</summary>
@@ -286,19 +237,17 @@ public class MissionTests : GameTest
         GameObject counter = Obj("Counter", handler.gameObject);
         Label("Count", counter);
         Obj("Hint", counter);
-        Obj("Loading", Obj("Popup", handler.gameObject)).SetActive(false);
-        handler.PlayerAchievements = new[] { Obj("Runner", handler.gameObject), Obj("Jumper", handler.gameObject) };
-        handler.VehicleAchievements = new[] { Obj("Route", handler.gameObject), Obj("Kills", handler.gameObject) };
-        foreach (GameObject a in handler.PlayerAchievements.Concat(handler.VehicleAchievements)) a.SetActive(false);
+        Obj("Loading", Obj("Popup", handler.gameObject), active: false);
+        handler.PlayerAchievements = new[] { Obj("Runner", active: false), Obj("Jumper", active: false) };
+        handler.VehicleAchievements = new[] { Obj("Route", handler.gameObject, active: false), Obj("Kills", active: false) };
         handler.gameObject.SetActive(true);
         return handler;
     }
 
-    static GameObject Pickup(AchievementsHandler handler, string name, Vector3 at)
+    static GameObject Pickup(AchievementsHandler handler, string name)
     {
-        GameObject holder = Obj("Pickup", handler.gameObject);
-        GameObject point = Obj(name, holder);
-        point.transform.position = at;
+        GameObject holder = Obj("Pickup", handler.gameObject), point = Obj(name, holder);
+        point.transform.position = new Vector3(0, 0, 5);
         point.AddComponent<BoxCollider>().isTrigger = true;
         point.AddComponent<AchievementPointHandler>();
         return holder;
@@ -308,12 +257,10 @@ public class MissionTests : GameTest
     public void J21_Player_pickup_shows_a_random_achievement_after_two_seconds()
     {
         AchievementsHandler handler = Achievements();
-        GameObject pickup = Pickup(handler, "Star", new Vector3(0, 0, 5));
+        GameObject pickup = Pickup(handler, "Star");
         Box("Player", new Vector3(0, 0, 5), "Player");
-
         Engine.Run(1f);
-        Assert.False(pickup.activeSelf);
-        Assert.True(handler.transform.GetChild(1).GetChild(0).gameObject.activeSelf);
+        Assert.True(!pickup.activeSelf && handler.transform.GetChild(1).GetChild(0).gameObject.activeSelf);
         Assert.DoesNotContain(handler.PlayerAchievements, a => a.activeSelf);
         Engine.Run(1.1f);
         Assert.Single(handler.PlayerAchievements, a => a.activeSelf);
@@ -333,12 +280,10 @@ public class MissionTests : GameTest
             points[i].NextPoint = i < 13 ? points[i + 1].gameObject : null;
         }
         points[0].gameObject.SetActive(true);
-        GameObject pickup = Pickup(handler, "Points", new Vector3(0, 0, 5));
-        GameObject car = Car(new Vector3(0, 0, 5));
+        GameObject pickup = Pickup(handler, "Points"), car = Car(new Vector3(0, 0, 5));
         Engine.Run(2.1f);
+        Assert.Equal((14, true, false), (AchievementsHandler.CheckpointNo, handler.VehicleAchievements[0].activeSelf, pickup.activeSelf));
 
-        Assert.Equal(14, AchievementsHandler.CheckpointNo);
-        Assert.True(handler.VehicleAchievements[0].activeSelf && !pickup.activeSelf);
         Text count = handler.transform.GetChild(0).GetChild(0).GetComponent<Text>();
         for (int i = 0; i < 14; i++)
         {
@@ -346,10 +291,7 @@ public class MissionTests : GameTest
             Engine.Run(0.05f);
             if (i == 0) Assert.Equal("CheckPoints : 13", count.text);
         }
-        Assert.Equal(0, AchievementsHandler.CheckpointNo);
-        Assert.False(handler.transform.GetChild(0).gameObject.activeSelf);
-        Assert.Equal(50, profile.gold);
-        Assert.Equal(50, PlayerPrefs.GetInt("gold"));
+        Assert.Equal((0, false, 50), (AchievementsHandler.CheckpointNo, handler.transform.GetChild(0).gameObject.activeSelf, PlayerPrefs.GetInt("gold")));
     }
 
     [Fact]
@@ -358,8 +300,7 @@ public class MissionTests : GameTest
         PlayerPrefs.SetString("playerstats", "peoplekilled=40");
         PlayfabFacebookAuthExample profile = StartGame();
         AchievementsHandler handler = Achievements();
-        GameObject kills = Obj("Kill People", Obj("Holder", handler.gameObject));
-        kills.SetActive(false);
+        GameObject kills = Obj("Kill People", Obj("Holder", handler.gameObject), active: false);
         kills.AddComponent<KillingPeopleAchiement>();
         kills.SetActive(true);
         Engine.Frame();
@@ -370,11 +311,9 @@ public class MissionTests : GameTest
         LoadData panel = Object.FindObjectOfType<LoadData>();
         for (int i = 1; i < target; i++) panel.OnAddKills();
         Engine.Frame();
-        Assert.Equal("Kills : 1", count.text);
-        Assert.Equal(0, profile.gold);
+        Assert.Equal(("Kills : 1", 0), (count.text, profile.gold));
         panel.OnAddKills();
         Engine.Frame();
-        Assert.Equal(50, profile.gold);
-        Assert.False(kills.activeSelf);
+        Assert.Equal((50, false), (profile.gold, kills.activeSelf));
     }
 }

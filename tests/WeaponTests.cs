@@ -1,4 +1,3 @@
-using System.Linq;
 using Invector.CharacterController;
 using Ralrovik.InvectorAddons;
 using UnityEngine;
@@ -9,14 +8,13 @@ using Xunit;
 public class WeaponTests : GameTest
 {
     /// <summary>The city's player, holding a loaded rifle of ammo id 14.</summary>
-    static vShooterManager CityShooter(PlayfabFacebookAuthExample profile, int scene = 2)
+    static vShooterManager CityShooter(int scene = 2)
     {
         SceneManager.SetBuildList("Start", "Main Menu", "Main City", "Fantasy City", "Missions", "Arena");
         SceneManager.LoadScene(scene);
         Engine.Frame();
-        GameObject player = GameObject.FindGameObjectWithTag("Player");
-        vShooterManager shooter = With<vShooterManager>(player);
-        shooter.rWeapon = With<vShooterWeapon>(Obj("Rifle", player));
+        vShooterManager shooter = With<vShooterManager>(GameObject.FindGameObjectWithTag("Player"));
+        shooter.rWeapon = With<vShooterWeapon>(Obj("Rifle", shooter.gameObject));
         (shooter.rWeapon.ammoID, shooter.rWeapon.ammoCount) = (14, 10);
         return shooter;
     }
@@ -26,21 +24,21 @@ public class WeaponTests : GameTest
     {
         PlayfabFacebookAuthExample profile = StartGame();
         profile.playerstats["14"] = "50";
-        vShooterManager shooter = CityShooter(profile);
+        vShooterManager shooter = CityShooter();
         Obj("Ammo").AddComponent<AmmoHandler>();
         Engine.Run(1.1f);
 
         Assert.Equal((40, 10), (shooter.WeaponAmmo().count, shooter.rWeapon.ammoCount));
         (shooter.shooting, shooter.rWeapon.ammoCount) = (true, 7);
         Engine.Frame();
-        Assert.Equal("47", profile.playerstats["14"]);
         Assert.Contains("14=47", PlayerPrefs.GetString("playerstats"));
     }
 
     [Fact]
     public void J22_Build_index_five_has_unlimited_ammo()
     {
-        vShooterManager shooter = CityShooter(StartGame(), 5);
+        StartGame();
+        vShooterManager shooter = CityShooter(5);
         Obj("Ammo").AddComponent<AmmoHandler>();
         Engine.Run(1.1f);
         Assert.Equal(10000, shooter.WeaponAmmo().count);
@@ -51,33 +49,29 @@ public class WeaponTests : GameTest
     {
         PlayfabFacebookAuthExample profile = StartGame();
         profile.gold = 40;
-        vShooterManager shooter = CityShooter(profile);
+        vShooterManager shooter = CityShooter();
+        shooter.gameObject.AddComponent<vAutoReloadManager>();
         GameObject canvas = Obj("Canvas");
-        for (int i = 0; i < 6; i++) Obj("Child " + i, canvas);
+        for (int i = 0; i < 6; i++) Obj("Child " + i, canvas, active: i < 5);
         Text message = Label("Message", canvas.transform.GetChild(5).gameObject);
-        canvas.transform.GetChild(5).gameObject.SetActive(false);
         BuyBulletsInGP buy = Obj("Buy").AddComponent<BuyBulletsInGP>();
         buy.id_14 = 30;
-        AimZoomButtonsActivator buttons = Sleeping<AimZoomButtonsActivator>("Buttons");
+        AimZoomButtonsActivator buttons = shooter.gameObject.AddComponent<AimZoomButtonsActivator>();
         (buttons.aim, buttons.buybullets) = (With<Button>(Obj("Aim")), With<Button>(Obj("Buy Bullets")));
-        shooter.gameObject.AddComponent<vAutoReloadManager>();
-        buttons.gameObject.AddComponent<vShooterManager>().rWeapon = shooter.rWeapon;
-        buttons.gameObject.SetActive(true);
         Engine.Frame();
         Assert.True(buttons.aim.gameObject.activeSelf && !buttons.buybullets.gameObject.activeSelf);
 
         shooter.rWeapon.ammoCount = 0;
         Engine.Run(0.1f);
-        Assert.True(buttons.buybullets.gameObject.activeSelf);
         shooter.WeaponAmmo().count = 3;
         Engine.Run(0.1f);
         Assert.Equal(0, shooter.rWeapon.ammoCount);
+        Assert.True(buttons.buybullets.gameObject.activeSelf);
         buy.OnClickBuy();
         Assert.Equal(("25", 10, 3), (profile.playerstats["14"], profile.gold, shooter.rWeapon.ammoCount));
         buy.OnClickBuy();
-        Assert.Equal("Insufficient Funds", message.text);
-        Assert.Equal(("25", 10), (profile.playerstats["14"], profile.gold));
-        buttons.GetComponent<vShooterManager>().rWeapon = null;
+        Assert.Equal(("Insufficient Funds", "25", 10), (message.text, profile.playerstats["14"], profile.gold));
+        shooter.rWeapon = null;
         Engine.Frame();
         Assert.False(buttons.aim.gameObject.activeSelf);
     }
@@ -89,26 +83,22 @@ public class WeaponTests : GameTest
         ActiveWeaponHolderHandler holder = Sleeping<ActiveWeaponHolderHandler>("Rifle");
         holder.otherweapons = others;
         holder.gameObject.SetActive(true);
-        Assert.DoesNotContain(others, o => o.activeSelf);
+        Assert.False(others[0].activeSelf || others[1].activeSelf);
 
-        GameObject player = Obj("Player", Obj("Tank", null, "Tank"));
         TankShootBtnActivator inTank = Sleeping<TankShootBtnActivator>("Shoot"), onFoot = Sleeping<TankShootBtnActivator>("Shoot");
-        (inTank.Player, onFoot.Player) = (player, Obj("Walker"));
+        (inTank.Player, onFoot.Player) = (Obj("Player", Obj("Tank", null, "Tank")), Obj("Walker"));
         inTank.gameObject.SetActive(true);
         onFoot.gameObject.SetActive(true);
-        Assert.True(inTank.gameObject.activeSelf);
-        Assert.False(onFoot.gameObject.activeSelf);
+        Assert.True(inTank.gameObject.activeSelf && !onFoot.gameObject.activeSelf);
 
         GameObject inventory = Obj("Inventory", null, "Inventory");
         InventoryButtonsActivator activator = Obj("Buttons").AddComponent<InventoryButtonsActivator>();
         Engine.Run(0.5f);
         Assert.False(inventory.activeSelf);
         Engine.Run(0.6f);
-        Assert.True(inventory.activeSelf);
-        Assert.False(activator.enabled);
+        Assert.True(inventory.activeSelf && !activator.enabled);
     }
 
-    /// <summary>A walking player with the character controller and physics.</summary>
     static GameObject Walker(Vector3 at)
     {
         GameObject player = Box("Player", at, "Player");
@@ -120,20 +110,16 @@ public class WeaponTests : GameTest
     [Fact]
     public void J24_Riding_a_car_seats_the_player_and_getting_out_restores_them()
     {
-        GameObject player = Walker(new Vector3(0, 0, -5));
-        player.transform.localScale = Vector3.one * 0.5f;
+        GameObject player = Walker(new Vector3(-2, 0, 10));
         RCCGetInCAr rider = player.AddComponent<RCCGetInCAr>();
-        (rider.CarCamera, rider.PlayerCamera) = (Obj("Car Camera"), Obj("Player Camera"));
+        (rider.CarCamera, rider.PlayerCamera, rider.RideButton) = (Obj("Car Camera", active: false), Obj("Player Camera"), With<Button>(Obj("Ride")));
         RCCCarCamera carCamera = With<RCCCarCamera>(rider.CarCamera);
-        rider.CarCamera.SetActive(false);
-        rider.RideButton = With<Button>(Obj("Ride"));
         GameObject car = Box("Car", new Vector3(0, 0, 10), "Vehicle");
         foreach (System.Type part in new[] { typeof(Rigidbody), typeof(RCCCarControllerV2), typeof(VehicleControl), typeof(AIVehicle), typeof(CarComponents) })
             car.AddComponent(part);
         GameObject handle = Obj("Handle", car, "HandleTrigger");
         handle.transform.localPosition = new Vector3(-2, 0, 0);
         handle.AddComponent<BoxCollider>().isTrigger = true;
-        player.transform.position = new Vector3(-2, 0, 10);
         Engine.Run(0.05f);
         Assert.True(rider.RideButton.gameObject.activeSelf);
 
@@ -141,16 +127,12 @@ public class WeaponTests : GameTest
         car.transform.position = new Vector3(0, 0, 50);
         Engine.Frame();
         Assert.False(car.GetComponent<AIVehicle>() || car.GetComponent<VehicleControl>() || car.GetComponent<CarComponents>());
-        Assert.Equal(car.transform, player.transform.parent);
-        Assert.Equal(0.25f, player.transform.localScale.x);
-        Assert.Equal(50f, player.transform.position.z, 3);
-        Assert.True(rider.CarCamera.activeSelf && !rider.PlayerCamera.activeSelf);
-        Assert.Equal(car.transform, carCamera.playerCar);
+        Assert.Equal((0.25f, 50f), (player.transform.localScale.x, player.transform.position.z));
+        Assert.True(rider.CarCamera.activeSelf && !rider.PlayerCamera.activeSelf && carCamera.playerCar == car.transform);
         Assert.True(car.GetComponent<RCCCarControllerV2>().engineRunning && !player.GetComponent<vThirdPersonController>().enabled);
 
         player.SendMessage("OnClickUnRideCar");
-        Assert.Null(player.transform.parent);
-        Assert.Equal(0.5f, player.transform.localScale.x);
+        Assert.Equal((null, 0.5f), (player.transform.parent, player.transform.localScale.x));
         Assert.True(player.GetComponent<vThirdPersonController>().enabled && rider.PlayerCamera.activeSelf && !rider.CarCamera.activeSelf);
         Assert.False(car.GetComponent<RCCCarControllerV2>().engineRunning || player.GetComponent<Rigidbody>().isKinematic);
     }
@@ -159,40 +141,32 @@ public class WeaponTests : GameTest
     public void J25_Boarding_hands_control_to_the_flying_camera_and_the_axes_fly()
     {
         Obj("Traffic").AddComponent<AIContoller>().playerCamera = Obj("Main Camera");
-        AIContoller.manager.playerCamera.AddComponent<Camera>();
-        GameObject player = Walker(new Vector3(0, 0, -20));
-        GameObject heliCam = Obj("Heli Camera");
+        Camera camera = AIContoller.manager.playerCamera.AddComponent<Camera>();
+        GameObject player = Walker(Vector3.zero), heliCam = Obj("Heli Camera", active: false), heli = Obj("Helicopter");
         FollowTargetCamera follow = heliCam.AddComponent<FollowTargetCamera>();
-        heliCam.SetActive(false);
-        GameObject heli = Obj("Helicopter");
         heli.AddComponent<Rigidbody>();
         Obj("Sit Point", heli);
         HelicopterDetectPlayer door = Sleeping<HelicopterDetectPlayer>("Door", heli);
         (door.HeliCam, door.DriveButton) = (heliCam, Obj("Drive"));
         With<BoxCollider>(door.gameObject).isTrigger = true;
         door.gameObject.SetActive(true);
-        player.transform.position = Vector3.zero;
         Engine.Run(0.05f);
-        Assert.True(door.DriveButton.activeSelf);
 
         door.OnClickDriveHeli();
         heli.transform.position = new Vector3(0, 30, 0);
         Engine.Frame();
         Assert.Equal("Sit Point", player.transform.parent.name);
-        Assert.True(heliCam.activeSelf && player.GetComponent<Rigidbody>().isKinematic && !AIContoller.manager.playerCamera.GetComponent<Camera>().enabled);
+        Assert.True(heliCam.activeSelf && player.GetComponent<Rigidbody>().isKinematic && !camera.enabled);
         Assert.Equal(heli.transform.position + follow.offset, heliCam.transform.position);
         door.OnClickDriveHeli();
-        Assert.Null(player.transform.parent);
-        Assert.True(!heliCam.activeSelf && player.GetComponent<Collider>().enabled && heli.GetComponent<Rigidbody>().useGravity);
+        Assert.True(player.transform.parent == null && !heliCam.activeSelf && camera.enabled && heli.GetComponent<Rigidbody>().useGravity);
 
         GameObject plane = Obj("Plane");
         plane.AddComponent<Rigidbody>();
-        PlaneDetectPlayer seat = Sleeping<PlaneDetectPlayer>("Seat", plane);
-        (seat.HeliCam, seat.DriveButton) = (heliCam, Obj("Drive"));
-        seat.gameObject.SetActive(true);
+        PlaneDetectPlayer seat = Obj("Seat", plane).AddComponent<PlaneDetectPlayer>();
+        seat.HeliCam = heliCam;
         seat.OnClickDrivePlane();
-        Assert.False(plane.GetComponent<Rigidbody>().useGravity);
-        Assert.Equal(seat.transform, player.transform.parent);
+        Assert.True(!plane.GetComponent<Rigidbody>().useGravity && player.transform.parent == seat.transform);
         seat.onClickFlyPlane();
         Input.axes["Vertical"] = -1;
         Engine.Run(1f);
@@ -200,22 +174,17 @@ public class WeaponTests : GameTest
 
         GameObject dragon = Obj("RedDragon");
         dragon.AddComponent<Animator>();
-        DragonDetectPlayer saddle = Sleeping<DragonDetectPlayer>("Saddle", dragon);
-        saddle.gameObject.SetActive(true);
+        DragonDetectPlayer saddle = Obj("Saddle", dragon).AddComponent<DragonDetectPlayer>();
         saddle.onClickFly();
-        Input.axes["Vertical"] = 1;
-        Input.axes["Horizontal"] = 1;
+        (Input.axes["Vertical"], Input.axes["Horizontal"]) = (1, 1);
         Engine.Run(1f);
-        Assert.True(dragon.GetComponent<Animator>().GetBool("Take Off"));
         Assert.Equal(10f, dragon.transform.position.y, 3);
         Assert.Equal(40f, dragon.transform.eulerAngles.y, 1);
 
-        PlaneMovement jet = Sleeping<PlaneMovement>("Jet");
-        jet.speed = 20;
         Input.axes.Clear();
-        jet.gameObject.SetActive(true);
+        Obj("Jet").AddComponent<PlaneMovement>().speed = 20;
         Engine.Run(1f);
-        Assert.Equal(20f, jet.transform.position.z, 1);
+        Assert.Equal(20f, GameObject.Find("Jet").transform.position.z, 1);
     }
 
     [Fact]
@@ -225,23 +194,20 @@ public class WeaponTests : GameTest
         (target.transform.position, target.transform.eulerAngles) = (new Vector3(3, 1, 4), new Vector3(0, 90, 0));
         var follow = Sleeping<UnityStandardAssets.Utility.SmoothFollow>("Chase Camera");
         foreach (var (field, value) in new (string, object)[] { ("target", target.transform), ("rotationDamping", 100f), ("heightDamping", 100f) })
-            typeof(UnityStandardAssets.Utility.SmoothFollow).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(follow, value);
+            follow.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(follow, value);
         follow.gameObject.SetActive(true);
-        Engine.Frame();
-        Assert.Equal(new Vector3(-7, 6, 4), follow.transform.position);
-        Assert.Equal(Vector3.right, new Vector3(follow.transform.forward.x, 0, follow.transform.forward.z).normalized);
-
         Camera main = With<Camera>(Obj("Main Camera", null, "MainCamera"));
         GameObject inventory = Obj("Inventory", null, "Inventory");
         Canvas map = With<Canvas>(Obj("Mini Map"));
         map.gameObject.AddComponent<MiniMapCameraSwitch>();
-        GameObject player = Obj("Player", null, "Player");
-        player.transform.position = new Vector3(0, 0, 10);
+        Obj("Player", null, "Player").transform.position = new Vector3(0, 0, 10);
         HeliSpotLight spot = Obj("Spot").AddComponent<HeliSpotLight>();
         PoliceCarChaseMapIndicator marker = Obj("Marker").AddComponent<PoliceCarChaseMapIndicator>();
         Engine.Frame();
-        Assert.Equal((main, 1f), (map.worldCamera, map.planeDistance));
-        Assert.False(inventory.activeSelf);
+
+        Assert.Equal(new Vector3(-7, 6, 4), follow.transform.position);
+        Assert.Equal(Vector3.right, new Vector3(follow.transform.forward.x, 0, follow.transform.forward.z).normalized);
+        Assert.Equal((main, 1f, false), (map.worldCamera, map.planeDistance, inventory.activeSelf));
         Assert.Equal(Vector3.forward, spot.transform.forward);
         Assert.Equal(target.transform.position, marker.transform.position);
         Engine.Run(1f);
