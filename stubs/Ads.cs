@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom, Center }
+    public enum AdPosition { Top }
 
     public class AdSize
     {

@@ -7,9 +7,8 @@ using UnityEngine;
 
 namespace Facebook.Unity
 {
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
     public delegate void InitDelegate();
-    public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
     public interface IResult
@@ -46,8 +45,8 @@ namespace Facebook.Unity
         static (string id, string name)? user;
         /// <summary>What share, invite and request were asked, one line each.</summary>
         public static readonly List<string> asked = new List<string>();
-        public static bool IsInitialized { get; private set; }
-        public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
+        static bool initialized;
+        static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
 
         /// <summary>For the host: the account that a login signs in to.</summary>
         public static void SetStandInUser(string id, string name) => user = (id, name);
@@ -55,16 +54,16 @@ namespace Facebook.Unity
         internal static string UserOfToken(string token) =>
             AccessToken.CurrentAccessToken?.TokenString == token ? AccessToken.CurrentAccessToken.UserId : null;
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        public static void Init(InitDelegate onInitComplete = null)
         {
-            IsInitialized = true;
+            initialized = true;
             onInitComplete?.Invoke();
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
             var result = new Result();
-            if (!IsInitialized) result.Error = "FB.Init has not been called";
+            if (!initialized) result.Error = "FB.Init has not been called";
             else if (user == null) result.Cancelled = true;
             else
             {

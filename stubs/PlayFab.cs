@@ -44,7 +44,6 @@ namespace PlayFab
     public static class PlayFabClientAPI
     {
         internal static TitlePlayer session;
-        public static bool IsClientLoggedIn() => session != null;
 
         static void Answer<T>(Func<T> work, Action<T> resultCallback, Action<PlayFabError> errorCallback, bool needsLogin = true)
         {
@@ -64,7 +63,7 @@ namespace PlayFab
         static List<TitlePlayer> Players => PlayFabTitle.Players;
 
         public static void GetUserInventory(GetUserInventoryRequest request, Action<GetUserInventoryResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null) =>
-            Answer(() => new GetUserInventoryResult { Inventory = session.Inventory.ToList(), VirtualCurrency = new Dictionary<string, int>(session.VirtualCurrency) }, resultCallback, errorCallback);
+            Answer(() => new GetUserInventoryResult { Inventory = session.Inventory.ToList() }, resultCallback, errorCallback);
 
         public static void GetCatalogItems(GetCatalogItemsRequest request, Action<GetCatalogItemsResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null) =>
             Answer(() => new GetCatalogItemsResult { Catalog = PlayFabTitle.Catalog.ToList() }, resultCallback, errorCallback);
@@ -74,7 +73,7 @@ namespace PlayFab
             {
                 session.VirtualCurrency.TryGetValue(request.VirtualCurrency, out int balance);
                 session.VirtualCurrency[request.VirtualCurrency] = balance + request.Amount;
-                return new ModifyUserVirtualCurrencyResult { VirtualCurrency = request.VirtualCurrency, Balance = balance + request.Amount };
+                return new ModifyUserVirtualCurrencyResult { Balance = balance + request.Amount };
             }, resultCallback, errorCallback);
 
         public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null) =>
@@ -102,12 +101,12 @@ namespace PlayFab.ClientModels
     public class LoginResult { public string PlayFabId; }
     public class GetUserInventoryRequest { }
     public class ItemInstance { public string ItemInstanceId, ItemId; }
-    public class GetUserInventoryResult { public List<ItemInstance> Inventory; public Dictionary<string, int> VirtualCurrency; }
-    public class GetCatalogItemsRequest { public string CatalogVersion; }
-    public class CatalogItem { public string ItemId, DisplayName; public Dictionary<string, uint> VirtualCurrencyPrices = new Dictionary<string, uint>(); }
+    public class GetUserInventoryResult { public List<ItemInstance> Inventory; }
+    public class GetCatalogItemsRequest { }
+    public class CatalogItem { public string ItemId; public Dictionary<string, uint> VirtualCurrencyPrices = new Dictionary<string, uint>(); }
     public class GetCatalogItemsResult { public List<CatalogItem> Catalog; }
     public class AddUserVirtualCurrencyRequest { public string VirtualCurrency; public int Amount; }
-    public class ModifyUserVirtualCurrencyResult { public string VirtualCurrency; public int Balance; }
+    public class ModifyUserVirtualCurrencyResult { public int Balance; }
     public class StatisticUpdate { public string StatisticName; public int Value; }
     public class UpdatePlayerStatisticsRequest { public List<StatisticUpdate> Statistics; }
     public class UpdatePlayerStatisticsResult { }

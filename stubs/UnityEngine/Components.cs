@@ -21,7 +21,6 @@ namespace UnityEngine
         public float volume = 1f;
         float startedAt = float.NegativeInfinity;
         public void Play() => startedAt = Time.realtimeSinceStartup;
-        public void Stop() => startedAt = float.NegativeInfinity;
         public bool isPlaying => clip != null && Time.realtimeSinceStartup - startedAt < clip.length;
     }
 

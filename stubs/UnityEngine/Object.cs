@@ -74,9 +74,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)
@@ -88,11 +86,9 @@ namespace UnityEngine
             return c;
         }
 
-        public bool CompareTag(string value) => tag == value;
 
         public static GameObject Find(string name) => Engine.ActiveObjects().FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.ActiveObjects().FirstOrDefault(g => g.tag == tag);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.ActiveObjects().Where(g => g.tag == tag).ToArray();
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -122,9 +118,7 @@ namespace UnityEngine
         public override string name { get => gameObject?.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component GetComponent(string type) => gameObject.GetComponent(type);
-        public bool CompareTag(string value) => tag == value;
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             gameObject.SendMessage(methodName, value, options);
@@ -138,7 +132,6 @@ namespace UnityEngine
             get => on;
             set { if (on == value) return; on = value; if (this is MonoBehaviour mb) Engine.Refresh(mb); }
         }
-        public bool isActiveAndEnabled => enabled && gameObject && gameObject.activeInHierarchy;
     }
 
     public class YieldInstruction { }
@@ -168,14 +161,10 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
-
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.invokes.Add(new Engine.Timer { owner = this, method = methodName, due = Time.timeAsDouble + time, repeat = repeatRate });
-
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -43,8 +43,7 @@ namespace UnityEngine
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 deltaPosition, position;
-        public int fingerId;
+        public Vector2 deltaPosition;
     }
 
     public static class Input
@@ -59,7 +58,7 @@ namespace UnityEngine
         internal static void Reset() { touches.Clear(); axes.Clear(); anyKeyDown = false; }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -109,7 +108,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string v ? int.Parse(v) : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string v ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-        public static bool HasKey(string key) => Values().ContainsKey(key);
         public static void Save() { }
         internal static void Reset() => values = null;
     }
@@ -120,7 +118,6 @@ namespace UnityEngine
         public static readonly List<string> messages = new List<string>();
 
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Write(message?.ToString());
         public static void LogError(object message) => Write("Error: " + message);
         public static void LogException(Exception e) => Write("Exception: " + e);
 
@@ -155,7 +152,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
@@ -163,14 +159,13 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg0) { foreach (var l in listeners.ToList()) l(arg0); }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
