@@ -114,8 +114,7 @@ namespace UnityEngine
                 bool miss = false;
                 for (int k = 0; k < 3 && !miss; k++)
                 {
-                    float o = k == 0 ? origin.x : k == 1 ? origin.y : origin.z, v = k == 0 ? d.x : k == 1 ? d.y : d.z;
-                    float lo = k == 0 ? min.x : k == 1 ? min.y : min.z, hi = k == 0 ? max.x : k == 1 ? max.y : max.z;
+                    float o = Axis(origin, k), v = Axis(d, k), lo = Axis(min, k), hi = Axis(max, k);
                     if (Mathf.Abs(v) < 1e-7f) { miss = o < lo || o > hi; continue; }
                     float t1 = (lo - o) / v, t2 = (hi - o) / v;
                     near = Mathf.Max(near, Mathf.Min(t1, t2));
@@ -127,6 +126,8 @@ namespace UnityEngine
             }
             return hitInfo.collider != null;
         }
+
+        static float Axis(Vector3 v, int k) => k == 0 ? v.x : k == 1 ? v.y : v.z;
 
         internal static void Reset()
         {
