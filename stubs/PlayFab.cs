@@ -55,7 +55,6 @@ namespace PlayFab
         {
             string facebookId = Facebook.Unity.FB.UserOfToken(request.AccessToken);
             if (facebookId == null) { errorCallback?.Invoke(new PlayFabError { ErrorMessage = "Invalid Facebook access token" }); return; }
-            if (!request.CreateAccount && Players.All(p => p.FacebookId != facebookId)) { errorCallback?.Invoke(new PlayFabError { ErrorMessage = "User not found" }); return; }
             session = PlayFabTitle.PlayerOf(facebookId);
             resultCallback?.Invoke(new LoginResult { PlayFabId = session.PlayFabId });
         }
