@@ -45,9 +45,9 @@ namespace PlayFab
     {
         internal static TitlePlayer session;
 
-        static void Answer<T>(Func<T> work, Action<T> resultCallback, Action<PlayFabError> errorCallback, bool needsLogin = true)
+        static void Answer<T>(Func<T> work, Action<T> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (needsLogin && session == null) { errorCallback?.Invoke(new PlayFabError { ErrorMessage = "Must be logged in to call this method" }); return; }
+            if (session == null) { errorCallback?.Invoke(new PlayFabError { ErrorMessage = "Must be logged in to call this method" }); return; }
             resultCallback?.Invoke(work());
         }
 

@@ -86,7 +86,6 @@ namespace UnityEngine
             return c;
         }
 
-
         public static GameObject Find(string name) => Engine.ActiveObjects().FirstOrDefault(g => g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.ActiveObjects().FirstOrDefault(g => g.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.ActiveObjects().Where(g => g.tag == tag).ToArray();
