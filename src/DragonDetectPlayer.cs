@@ -28,7 +28,7 @@ public class DragonDetectPlayer : MonoBehaviour
             // Horizontal input turns at 40 degrees per second.
             transform.root.transform.Rotate(Vector3.up * CnControls.CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
 
-            transform.root.transform.Translate(transform.forward * CnControls.CnInputManager.GetAxis("Vertical_2") * 10 * Time.deltaTime);
+            transform.root.transform.Translate(Vector3.forward * CnControls.CnInputManager.GetAxis("Vertical_2") * 10 * Time.deltaTime);
             transform.root.transform.Translate(Vector3.left * CnControls.CnInputManager.GetAxis("Horizontal_2") * -10 * Time.deltaTime);
         }
 

@@ -17,11 +17,11 @@ public class PlaneDetectPlayer : MonoBehaviour {
 		// with climbing allowed only below 45.
 		if (!firstclickonfly)
 		{
-			if (this.transform .root .transform.position.y <45 && CnInputManager.GetAxis("Vertical")>0)
+			if (CnInputManager.GetAxis("Vertical")>0)
 			{
 				this.transform.root.transform.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * -10 * Time.deltaTime);
 			}
-			else	if (CnInputManager.GetAxis("Vertical")<0)
+			else	if (this.transform .root .transform.position.y <45 && CnInputManager.GetAxis("Vertical")<0)
 				{
 					this.transform.root.transform.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * -10 * Time.deltaTime);
 				}

@@ -46,11 +46,9 @@ public class RCCGetInCAr : MonoBehaviour {
 
     public void OnClickRideCar()
     {
-        // These driving components are destroyed, not disabled, so getting out can only re-enable
-        // them if the car has other copies.
-        Destroy(temp.transform.root.GetComponent<VehicleControl>());
-        Destroy(temp.transform.root.GetComponent<AIVehicle>());
-        Destroy(temp.transform.root.GetComponent<CarComponents>());
+        temp.transform.root.GetComponent<VehicleControl>().enabled = false;
+        temp.transform.root.GetComponent<AIVehicle>().enabled = false;
+        temp.transform.root.GetComponent<CarComponents>().enabled = false;
         transform.SetParent(temp.transform.root,true);       
         // Shrinks the character to fit inside the car; getting out restores scale 0.5.
         transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);

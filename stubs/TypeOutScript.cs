@@ -1,5 +1,6 @@
 // Stand-in for the TypeOutScript text typer (outside code that is not served here): while On, it
-// types FinalText into the Text on its object, a character a frame; reset clears the text.
+// types FinalText into the Text on its object, a character a frame; reset clears the text and
+// stops typing.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +17,7 @@ public class TypeOutScript : MonoBehaviour
         {
             text.text = "";
             reset = false;
+            On = false;
         }
         if (On && text.text.Length < FinalText.Length)
             text.text = FinalText.Substring(0, text.text.Length + 1);

@@ -30,6 +30,9 @@ public class MenuTests : GameTest
 		Engine.Frame();
 		Assert.Equal("https://play.google.com/store/apps/details?id=" + modes.bundleId, Application.openedURL);
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+		AndroidJavaObject.installed.Add(modes.bundleId);
+		modes.OnLoadScene(2);
+		Assert.Equal("startActivity " + modes.bundleId, Debug.messages.Last());
 
 		Application.identifier = modes.bundleId;
 		modes.OnLoadScene(2);

@@ -43,6 +43,10 @@ public class MissionTests : GameTest
 		Assert.Equal((false, ""), (video.gameObject.activeSelf, shown.text));
 		Engine.Run(1.5f);
 		Assert.Equal("go to the bank", shown.text);
+		text.gameObject.SetActive(false);
+		text.gameObject.SetActive(true);
+		Engine.Run(1f);
+		Assert.Equal("", shown.text);
 	}
 
 	[Fact]

@@ -126,7 +126,7 @@ public class WeaponTests : GameTest
 		rider.OnClickRideCar();
 		car.transform.position = new Vector3(0, 0, 50);
 		Engine.Frame();
-		Assert.False(car.GetComponent<AIVehicle>() || car.GetComponent<VehicleControl>() || car.GetComponent<CarComponents>());
+		Assert.False(car.GetComponent<AIVehicle>().enabled || car.GetComponent<VehicleControl>().enabled || car.GetComponent<CarComponents>().enabled);
 		Assert.Equal((0.25f, 50f), (player.transform.localScale.x, player.transform.position.z));
 		Assert.True(rider.CarCamera.activeSelf && !rider.PlayerCamera.activeSelf && carCamera.playerCar == car.transform);
 		Assert.True(car.GetComponent<RCCCarControllerV2>().engineRunning && !player.GetComponent<vThirdPersonController>().enabled);
@@ -135,6 +135,7 @@ public class WeaponTests : GameTest
 		Assert.Equal((null, 0.5f), (player.transform.parent, player.transform.localScale.x));
 		Assert.True(player.GetComponent<vThirdPersonController>().enabled && rider.PlayerCamera.activeSelf && !rider.CarCamera.activeSelf);
 		Assert.False(car.GetComponent<RCCCarControllerV2>().engineRunning || player.GetComponent<Rigidbody>().isKinematic);
+		Assert.True(car.GetComponent<AIVehicle>().enabled && car.GetComponent<VehicleControl>().enabled && car.GetComponent<CarComponents>().enabled);
 	}
 
 	[Fact]
@@ -171,6 +172,9 @@ public class WeaponTests : GameTest
 		Input.axes["Vertical"] = -1;
 		Engine.Run(1f);
 		Assert.Equal(new Vector3(0, 10, 10), plane.transform.position);
+		plane.transform.position = new Vector3(0, 50, 0);
+		Engine.Run(1f);
+		Assert.Equal(50f, plane.transform.position.y, 3);
 
 		GameObject dragon = Obj("RedDragon");
 		dragon.AddComponent<Animator>();
@@ -181,6 +185,11 @@ public class WeaponTests : GameTest
 		Assert.Equal(10f, dragon.transform.position.y, 3);
 		Assert.Equal(40f, dragon.transform.eulerAngles.y, 1);
 
+		Input.axes.Clear();
+		Vector3 start = dragon.transform.position;
+		Input.axes["Vertical_2"] = 1;
+		Engine.Run(1f);
+		Assert.Equal(start + dragon.transform.forward * 10, dragon.transform.position);
 		Input.axes.Clear();
 		Obj("Jet").AddComponent<PlaneMovement>().speed = 20;
 		Engine.Run(1f);

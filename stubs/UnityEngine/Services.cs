@@ -1,6 +1,6 @@
 // Stand-in for Unity's services (not a rebuild of Unity): Time, Input, Application, PlayerPrefs
 // kept in a file, Debug, events, the SceneManager's host-set build list, and the Java bridge of a
-// phone, where no app is installed. The host sets what a device would.
+// phone, with the apps the host lists as installed. The host sets what a device would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -133,12 +133,19 @@ namespace UnityEngine
         readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
-        public void Call(string methodName, params object[] args) { }
+        /// <summary>The package names of the apps on the device, filled by the host.</summary>
+        public static readonly List<string> installed = new List<string>();
 
-        /// <summary>Any Java object asked for comes back as a proxy, except a launch intent:
-        /// no app is installed here.</summary>
+        public void Call(string methodName, params object[] args)
+        {
+            if (methodName == "startActivity") Debug.Log("startActivity " + ((AndroidJavaObject)args[0]).className);
+        }
+
+        /// <summary>Any Java object asked for comes back as a proxy; a launch intent comes back
+        /// only for an installed package, named after it.</summary>
         public T Call<T>(string methodName, params object[] args) =>
-            methodName == "getLaunchIntentForPackage" ? default : (T)(object)new AndroidJavaObject(className + "." + methodName);
+            methodName != "getLaunchIntentForPackage" ? (T)(object)new AndroidJavaObject(className + "." + methodName)
+            : installed.Contains((string)args[0]) ? (T)(object)new AndroidJavaObject((string)args[0]) : default;
 
         public T GetStatic<T>(string fieldName) => (T)(object)new AndroidJavaObject(className + "." + fieldName);
         public void Dispose() { }
