@@ -183,6 +183,7 @@ public class WeaponTests : GameTest
 		(Input.axes["Vertical"], Input.axes["Horizontal"]) = (1, 1);
 		Engine.Run(1f);
 		Assert.Equal(10f, dragon.transform.position.y, 3);
+		Assert.Equal(40f, plane.transform.position.y, 3);
 		Assert.Equal(40f, dragon.transform.eulerAngles.y, 1);
 
 		Input.axes.Clear();
