@@ -59,8 +59,6 @@ namespace PlayFab
             resultCallback?.Invoke(new LoginResult { PlayFabId = session.PlayFabId });
         }
 
-        static List<TitlePlayer> Players => PlayFabTitle.Players;
-
         public static void GetUserInventory(GetUserInventoryRequest request, Action<GetUserInventoryResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null) =>
             Answer(() => new GetUserInventoryResult { Inventory = session.Inventory.ToList() }, resultCallback, errorCallback);
 
@@ -85,7 +83,7 @@ namespace PlayFab
         public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null) =>
             Answer(() => new GetLeaderboardResult
             {
-                Leaderboard = Players.Where(p => p.Statistics.ContainsKey(request.StatisticName))
+                Leaderboard = PlayFabTitle.Players.Where(p => p.Statistics.ContainsKey(request.StatisticName))
                     .OrderByDescending(p => p.Statistics[request.StatisticName])
                     .Skip(request.StartPosition).Take(request.MaxResultsCount ?? 100)
                     .Select((p, i) => new PlayerLeaderboardEntry { PlayFabId = p.PlayFabId, DisplayName = p.DisplayName, StatValue = p.Statistics[request.StatisticName], Position = request.StartPosition + i })

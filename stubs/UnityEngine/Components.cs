@@ -73,11 +73,11 @@ namespace UnityEngine
         {
             var png = new MemoryStream();
             png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            var header = new byte[13];
-            header[3] = (byte)width; header[2] = (byte)(width >> 8); header[1] = (byte)(width >> 16); header[0] = (byte)(width >> 24);
-            header[7] = (byte)height; header[6] = (byte)(height >> 8); header[5] = (byte)(height >> 16); header[4] = (byte)(height >> 24);
-            header[8] = 8; header[9] = 6;
-            Chunk(png, "IHDR", header);
+            var header = new MemoryStream();
+            Write(header, (uint)width);
+            Write(header, (uint)height);
+            header.Write(new byte[] { 8, 6, 0, 0, 0 });
+            Chunk(png, "IHDR", header.ToArray());
             var pixels = new MemoryStream();
             using (var z = new ZLibStream(pixels, CompressionLevel.Fastest, true))
                 z.Write(new byte[(width * 4 + 1) * height]);
