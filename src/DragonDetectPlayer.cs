@@ -68,14 +68,11 @@ public class DragonDetectPlayer : MonoBehaviour
         if (seat.transform.childCount == 0)
         {
             temp = GameObject.FindGameObjectWithTag("Player");
-            // Parenting without keeping world position puts the player at the seat's local origin.
+            // Parenting without keeping world values keeps the player's local scale; the player is
+            // then placed on the seat.
             temp.transform.SetParent(seat.transform, false);
-            // These steps move only a small amount in a single call; parenting already placed the
-            // player.
-            temp.transform.position = Vector3.MoveTowards(temp.transform.position,
-                   seat.transform.position, Time.deltaTime * 3);
-            temp.transform.rotation = Quaternion.RotateTowards(temp.transform.rotation,
-                    seat.transform.rotation, Time.deltaTime * 250);
+            temp.transform.position = seat.transform.position;
+            temp.transform.rotation = seat.transform.rotation;
             // Gravity is off while mounted so the dragon holds its height.
             transform.root.GetComponent<Rigidbody>().useGravity = false;
         }

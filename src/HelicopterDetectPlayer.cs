@@ -46,18 +46,14 @@ public class HelicopterDetectPlayer : MonoBehaviour
             // temp is set only by the trigger, so the player must be in range when this is
             // clicked.
             temp.transform.SetParent(seat.transform);
-            temp.transform.position = Vector3.MoveTowards(temp.transform.position,
-                   seat.transform.position, Time.deltaTime*3);
-            temp.transform.rotation = Quaternion.RotateTowards(temp.transform.rotation,
-                    seat.transform.rotation, Time.deltaTime * 250);
+            temp.transform.position = seat.transform.position;
+            temp.transform.rotation = seat.transform.rotation;
         }
         else
         {
             temp.transform.SetParent(null);
-            temp.transform.position = Vector3.MoveTowards(temp.transform.position,
-                   exit.transform.position, Time.deltaTime * 3);
-            temp.transform.rotation = Quaternion.RotateTowards(temp.transform.rotation,
-                    exit.transform.rotation, Time.deltaTime * 250);
+            temp.transform.position = exit.transform.position;
+            temp.transform.rotation = exit.transform.rotation;
             // Gravity is turned back on when leaving, but boarding here does not turn it off.
             transform.root.GetComponent<Rigidbody>().useGravity = true;
         }

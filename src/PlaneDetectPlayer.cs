@@ -69,12 +69,10 @@ public class PlaneDetectPlayer : MonoBehaviour {
 		if (mainParent.transform.childCount == 0)
 		{
 			temp = GameObject.FindGameObjectWithTag("Player");
-			// false keeps local values, so the player's old world position becomes an offset from
-			// this object.
+			// false keeps local values, so the player is then placed on this object.
 			temp.transform.SetParent(mainParent.transform, false);
-			// A single MoveTowards step per click; at 60 fps it moves only 0.05 units.
-			temp.transform.position = Vector3.MoveTowards(temp.transform.position, mainParent.transform.position, Time.deltaTime * 3);
-			temp.transform.rotation = Quaternion.RotateTowards(temp.transform.rotation, mainParent.transform.rotation, Time.deltaTime * 250);
+			temp.transform.position = mainParent.transform.position;
+			temp.transform.rotation = mainParent.transform.rotation;
 			this.transform.root.GetComponent<Rigidbody>().useGravity = false;
 		}
 		else

@@ -146,7 +146,7 @@ public class WeaponTests : GameTest
 		GameObject player = Walker(Vector3.zero), heliCam = Obj("Heli Camera", active: false), heli = Obj("Helicopter");
 		FollowTargetCamera follow = heliCam.AddComponent<FollowTargetCamera>();
 		heli.AddComponent<Rigidbody>();
-		Obj("Sit Point", heli);
+		Obj("Sit Point", heli).transform.localPosition = Vector3.up * 2;
 		HelicopterDetectPlayer door = Sleeping<HelicopterDetectPlayer>("Door", heli);
 		(door.HeliCam, door.DriveButton) = (heliCam, Obj("Drive"));
 		With<BoxCollider>(door.gameObject).isTrigger = true;
@@ -156,18 +156,18 @@ public class WeaponTests : GameTest
 		door.OnClickDriveHeli();
 		heli.transform.position = new Vector3(0, 30, 0);
 		Engine.Frame();
-		Assert.Equal("Sit Point", player.transform.parent.name);
+		Assert.Equal(new Vector3(0, 32, 0), player.transform.position);
 		Assert.True(heliCam.activeSelf && player.GetComponent<Rigidbody>().isKinematic && !camera.enabled);
 		Assert.Equal(heli.transform.position + follow.offset, heliCam.transform.position);
 		door.OnClickDriveHeli();
-		Assert.True(player.transform.parent == null && !heliCam.activeSelf && camera.enabled && heli.GetComponent<Rigidbody>().useGravity);
+		Assert.True(player.transform.parent == null && !heliCam.activeSelf && camera.enabled && heli.GetComponent<Rigidbody>().useGravity && player.transform.position == door.transform.position);
 
 		GameObject plane = Obj("Plane");
 		plane.AddComponent<Rigidbody>();
 		PlaneDetectPlayer seat = Obj("Seat", plane).AddComponent<PlaneDetectPlayer>();
 		seat.HeliCam = heliCam;
 		seat.OnClickDrivePlane();
-		Assert.True(!plane.GetComponent<Rigidbody>().useGravity && player.transform.parent == seat.transform);
+		Assert.True(!plane.GetComponent<Rigidbody>().useGravity && player.transform.parent == seat.transform && player.transform.position == Vector3.zero);
 		seat.onClickFlyPlane();
 		Input.axes["Vertical"] = -1;
 		Engine.Run(1f);
@@ -178,6 +178,7 @@ public class WeaponTests : GameTest
 
 		GameObject dragon = Obj("RedDragon");
 		dragon.AddComponent<Animator>();
+		dragon.AddComponent<Rigidbody>();
 		DragonDetectPlayer saddle = Obj("Saddle", dragon).AddComponent<DragonDetectPlayer>();
 		saddle.onClickFly();
 		(Input.axes["Vertical"], Input.axes["Horizontal"]) = (1, 1);
@@ -185,12 +186,16 @@ public class WeaponTests : GameTest
 		Assert.Equal(10f, dragon.transform.position.y, 3);
 		Assert.Equal(40f, plane.transform.position.y, 3);
 		Assert.Equal(40f, dragon.transform.eulerAngles.y, 1);
+		seat.OnClickDrivePlane();
+		saddle.HeliCam = heliCam;
+		saddle.OnClickDriveDragon();
 
 		Input.axes.Clear();
 		Vector3 start = dragon.transform.position;
 		Input.axes["Vertical_2"] = 1;
 		Engine.Run(1f);
 		Assert.Equal(start + dragon.transform.forward * 10, dragon.transform.position);
+		Assert.Equal(dragon.transform.position, player.transform.position);
 		Input.axes.Clear();
 		Obj("Jet").AddComponent<PlaneMovement>().speed = 20;
 		Engine.Run(1f);
