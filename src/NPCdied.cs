@@ -9,6 +9,7 @@ public class NPCdied : MonoBehaviour
     public GameObject Reward;
     public GameObject HealthBar;
     public bool zombie;
+    private bool dying;
     LoadData ld = new LoadData();
   
 
@@ -23,9 +24,10 @@ public class NPCdied : MonoBehaviour
         }
 
 
-        if (GetComponent<v_AIController>().currentHealth < 1)
+        // The dying flag keeps Update from starting a second wait() before the NPC is gone.
+        if (GetComponent<v_AIController>().currentHealth < 1 && !dying)
         {
-            
+            dying = true;
             StartCoroutine(wait());
         }
         

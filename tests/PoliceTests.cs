@@ -136,7 +136,8 @@ public class PoliceTests : GameTest
 		Engine.Frame();
 		Assert.True(npc.HealthBar.activeSelf);
 		ai.currentHealth = 0;
-		Engine.Run(3.2f);
+		Engine.Run(2.9f);
+		Engine.Frame(0.3f);
 		Assert.Equal((false, "1", 4), ((bool)npc, profile.playerstats["peoplekilled"], AIContoller.manager.currentHumans));
 		Assert.Equal(-0.5f, GameObject.Find("Cash(Clone)").transform.position.y);
 	}
