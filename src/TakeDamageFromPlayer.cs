@@ -21,6 +21,7 @@ public class TakeDamageFromPlayer : MonoBehaviour {
 
 
     LoadData ld= new LoadData();
+	bool exploded;
 
 	
 	// use this for initialization
@@ -42,7 +43,8 @@ public class TakeDamageFromPlayer : MonoBehaviour {
         {
             if (health< 0)
             {
-
+                // The kill counts once, on the frame the human dies.
+                if (!GetComponent<Animator>().GetBool("Died")) ld.OnAddKills();
                 GetComponent<Animator>().SetBool("Died",true);
                 Destroy(gameObject,5f);
                 // DestroyComponents lists component type names to strip so the dying body stops
@@ -91,10 +93,11 @@ public class TakeDamageFromPlayer : MonoBehaviour {
 
             }
 
-            // At zero or below, an explosion spawns. A player-driven vehicle is also removed two
-            // seconds later by wait().
-            if (health <= 0)
+            // At zero or below, an explosion spawns once. A player-driven vehicle is also removed
+            // two seconds later by wait().
+            if (health <= 0 && !exploded)
             {
+                exploded = true;
                 if (Explosion)
                 {
                     Instantiate(Explosion, transform.position, transform.rotation);
@@ -137,7 +140,7 @@ public class TakeDamageFromPlayer : MonoBehaviour {
                 if (Destroyed)
                 {
 
-                    Instantiate(Destroyed, transform.position, new Quaternion(transform.rotation.x, transform.rotation.y - 90, transform.rotation.z, 0));
+                    Instantiate(Destroyed, transform.position, Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y - 90, transform.eulerAngles.z));
 
                 }
                 else if (Reward)

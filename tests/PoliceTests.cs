@@ -138,7 +138,7 @@ public class PoliceTests : GameTest
 		ai.currentHealth = 0;
 		Engine.Run(2.9f);
 		Engine.Frame(0.3f);
-		Assert.Equal((false, "1", 4), ((bool)npc, profile.playerstats["peoplekilled"], AIContoller.manager.currentHumans));
+		Assert.Equal((false, "2", 4), ((bool)npc, profile.playerstats["peoplekilled"], AIContoller.manager.currentHumans));
 		Assert.Equal(-0.5f, GameObject.Find("Cash(Clone)").transform.position.y);
 	}
 
@@ -148,7 +148,7 @@ public class PoliceTests : GameTest
 		PlayfabFacebookAuthExample profile = StartGame();
 		GameObject prefabs = Scenes.Make("Prefabs");
 		TakeDamageFromPlayer car = Sleeping<TakeDamageFromPlayer>("Car", null, "Vehicle");
-		(car.SmokeAfter, car.FireAfter, car.Explosion, car.Destroyed) = (60, 30, Obj("Boom", prefabs), Obj("Wreck", prefabs, "Wreck"));
+		(car.SmokeAfter, car.FireAfter, car.Explosion, car.Destroyed) = (60, 30, Obj("Boom", prefabs, "Boom"), Obj("Wreck", prefabs, "Wreck"));
 		(car.Smoke, car.Fire) = (Obj("Smoke", car.gameObject, active: false), Obj("Fire", car.gameObject, active: false));
 		car.gameObject.SetActive(true);
 		Engine.Frame();
@@ -158,7 +158,8 @@ public class PoliceTests : GameTest
 		Assert.True(car.Smoke.activeSelf && !car.Fire.activeSelf);
 		car.SendMessage("Damage", 71);
 		Engine.Run(0.5f);
-		Assert.Equal((true, "1", 1), (car.Fire.activeSelf, profile.playerstats["carsdestroyed"], GameObject.FindGameObjectsWithTag("Wreck").Length));
+		Assert.Equal((true, "1", 1, 2), (car.Fire.activeSelf, profile.playerstats["carsdestroyed"], GameObject.FindGameObjectsWithTag("Wreck").Length, GameObject.FindGameObjectsWithTag("Boom").Length));
+		Assert.Equal(270f, GameObject.FindGameObjectWithTag("Wreck").transform.eulerAngles.y, 1);
 		Engine.Run(2f);
 		Assert.False(car);
 
