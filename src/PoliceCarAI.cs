@@ -63,8 +63,8 @@ public class PoliceCarAI : MonoBehaviour
             transform.root.GetComponent<CarComponents>().enabled = true;
         }
 
-        // Runs even when no player was found this frame, so it needs a tagged player in the scene.
-        if(player.GetComponent<Invector.CharacterController.vThirdPersonController>().currentHealth < 1)
+        // Skipped when no player was found this frame.
+        if(player && player.GetComponent<Invector.CharacterController.vThirdPersonController>().currentHealth < 1)
         {
             transform.root.GetComponent<AIVehicle>().enabled = true;
             transform.root.GetComponent<VehicleControl>().enabled = true;

@@ -79,6 +79,8 @@ public class PoliceTests : GameTest
 		float health = player.currentHealth;
 		Engine.Run(1f);
 		Assert.Equal(health - 6, player.currentHealth);
+		player.gameObject.SetActive(false);
+		Engine.Frame();
 		NoExceptions();
 
 		PlayerWantedLevelHandler.wantedlevel = 0;
