@@ -11,7 +11,7 @@ public class Timer : MonoBehaviour
     float temp;
 
 
-    void OnEnable()
+    void Start()
     {
         temp = waitTime;
     }

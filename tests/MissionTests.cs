@@ -184,6 +184,10 @@ public class MissionTests : GameTest
 		Engine.Run(1f);
 		Assert.InRange(timer.cooldown.fillAmount, 0.48f, 0.52f);
 		Assert.Equal(("1", true), (timer.value.text, mission.activeSelf));
+		timer.gameObject.SetActive(false);
+		timer.gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.Equal("0", timer.value.text);
 		Engine.Run(1.1f);
 		Assert.Equal((false, true), (mission.activeSelf, timer.GameOver.activeSelf));
 	}
