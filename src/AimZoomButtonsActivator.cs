@@ -10,7 +10,7 @@ public class AimZoomButtonsActivator : MonoBehaviour {
     {
 
         // The aim button follows whether a ranged weapon is equipped. The buy button shows only
-        // when that weapon has no ammo, and is left unchanged without one.
+        // when that weapon has no ammo, and hides without one.
         if (GetComponent<vShooterManager>().rWeapon)
         {
             aim.gameObject.SetActive(true);
@@ -28,7 +28,7 @@ public class AimZoomButtonsActivator : MonoBehaviour {
         else
         {
             aim.gameObject.SetActive(false);
-            
+            buybullets.gameObject.SetActive(false);
         }
     }
 }

@@ -13,9 +13,9 @@ public class Change_Animation : MonoBehaviour
         currentTime = Time.time + idleTime;
     }
 
-    void FixedUpdate()
+    void Update()
     {
-        // Dance starts when no key was pressed this step and forward input is at most 0.1,
+        // Dance starts when no key was pressed this frame and forward input is at most 0.1,
         // rechecked every idleTime seconds.
         if (!Input.anyKeyDown && anim.GetFloat("InputVertical") <= 0.1f && Time.time > currentTime)
         {

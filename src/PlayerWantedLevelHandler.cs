@@ -15,7 +15,8 @@ public class PlayerWantedLevelHandler : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		// Fifteen levels map to five stars: child i/3, so wantedlevel 4 lights stars 0 and 1.
+		// Fifteen levels map to five stars: child i/3, lit once all three of its levels are reached,
+		// so wantedlevel 4 lights star 0 only.
 		for ( int i = 0 ; i < 15 ; i++ ) {
 			if (i < wantedlevel)
 			{
