@@ -8,6 +8,7 @@ public class AmmoHandler : MonoBehaviour
     private PlayfabFacebookAuthExample data;
     private vShooterManager shootermanager;
     public static bool dontaddammo;
+    private bool loading;
 
     // Use this for initialization
     void Start()
@@ -15,7 +16,7 @@ public class AmmoHandler : MonoBehaviour
         data = FindObjectOfType<PlayfabFacebookAuthExample>().GetComponent<PlayfabFacebookAuthExample>();
         
         shootermanager = GameObject.FindGameObjectWithTag("Player").GetComponent<vShooterManager>();
-        // Until this turns true, every frame with a weapon starts another wait().
+        // Until this turns true, a frame with a weapon starts wait(), one at a time.
         dontaddammo = false;
     }
 
@@ -23,8 +24,11 @@ public class AmmoHandler : MonoBehaviour
     void Update()
     {
         if (shootermanager.rWeapon != null) { 
-            if(!dontaddammo && data != null)
-            StartCoroutine(wait());
+            if(!dontaddammo && data != null && !loading)
+            {
+                loading = true;
+                StartCoroutine(wait());
+            }
         }
         if (dontaddammo && shootermanager.shooting)
         {
@@ -38,10 +42,16 @@ public class AmmoHandler : MonoBehaviour
             data.SaveWithOutLoadingScene();
         }
     }
+    void OnDisable()
+    {
+        // Deactivation stops wait(), so the next enabled frame with a weapon starts it again.
+        loading = false;
+    }
     IEnumerator wait()
     {
         
         yield return new WaitForSeconds(1f);
+        loading = false;
         if (shootermanager.rWeapon)
         {
             int ammoLeft = 0;

@@ -32,6 +32,7 @@ public class WeaponTests : GameTest
 		(shooter.shooting, shooter.rWeapon.ammoCount) = (true, 7);
 		Engine.Frame();
 		Assert.Contains("14=47", PlayerPrefs.GetString("playerstats"));
+		Assert.Equal((40, 7), (shooter.WeaponAmmo().count, shooter.rWeapon.ammoCount));
 	}
 
 	[Fact]
