@@ -72,7 +72,8 @@ public class AmmoHandler : MonoBehaviour
             }
             if (ammoLeft > 0)
             {
-                shootermanager.WeaponAmmo().count = ammoLeft;
+                // ReloadWeapon below fills the clip from this, which leaves ammoLeft in reserve.
+                shootermanager.WeaponAmmo().count = ammoLeft + shootermanager.rWeapon.clipSize - shootermanager.rWeapon.ammoCount;
 
             }
             else

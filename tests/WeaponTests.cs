@@ -52,6 +52,7 @@ public class WeaponTests : GameTest
 		profile.gold = 40;
 		vShooterManager shooter = CityShooter();
 		shooter.gameObject.AddComponent<vAutoReloadManager>();
+		Obj("Ammo").AddComponent<AmmoHandler>();
 		GameObject canvas = Obj("Canvas");
 		for (int i = 0; i < 6; i++) Obj("Child " + i, canvas, active: i < 5);
 		Text message = Label("Message", canvas.transform.GetChild(5).gameObject);
@@ -70,8 +71,9 @@ public class WeaponTests : GameTest
 		Assert.True(buttons.buybullets.gameObject.activeSelf);
 		buy.OnClickBuy();
 		Assert.Equal(("25", 10, 3), (profile.playerstats["14"], profile.gold, shooter.rWeapon.ammoCount));
+		Engine.Run(1.1f);
 		buy.OnClickBuy();
-		Assert.Equal(("Insufficient Funds", "25", 10), (message.text, profile.playerstats["14"], profile.gold));
+		Assert.Equal(("Insufficient Funds", "25", 10, 15, 10), (message.text, profile.playerstats["14"], profile.gold, shooter.WeaponAmmo().count, shooter.rWeapon.ammoCount));
 		shooter.rWeapon = null;
 		Engine.Frame();
 		Assert.False(buttons.aim.gameObject.activeSelf);
