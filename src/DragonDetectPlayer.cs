@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class DragonDetectPlayer : MonoBehaviour
 {
     public GameObject HeliCam, DriveButton;
-    private GameObject temp;
+    private GameObject player;
     private bool NotOnTerrain;
     private RaycastHit hit;
     bool firstclickonfly = true;
@@ -43,7 +43,7 @@ public class DragonDetectPlayer : MonoBehaviour
         if (other.tag == "Player")
         {
             // Remembers the player in range so the board and exit calls have a target.
-            temp = other.gameObject;
+            player = other.gameObject;
             DriveButton.SetActive(true);
         }
     }
@@ -52,7 +52,7 @@ public class DragonDetectPlayer : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            temp = null;
+            player = null;
             DriveButton.SetActive(false);
         }
     }
@@ -67,24 +67,24 @@ public class DragonDetectPlayer : MonoBehaviour
         // An empty seat means boarding; a child in the seat means the player is getting off.
         if (seat.transform.childCount == 0)
         {
-            temp = GameObject.FindGameObjectWithTag("Player");
+            player = GameObject.FindGameObjectWithTag("Player");
             // Parenting without keeping world values keeps the player's local scale; the player is
             // then placed on the seat.
-            temp.transform.SetParent(seat.transform, false);
-            temp.transform.position = seat.transform.position;
-            temp.transform.rotation = seat.transform.rotation;
+            player.transform.SetParent(seat.transform, false);
+            player.transform.position = seat.transform.position;
+            player.transform.rotation = seat.transform.rotation;
             // Gravity is off while mounted so the dragon holds its height.
             transform.root.GetComponent<Rigidbody>().useGravity = false;
         }
         else
         {
-            temp = GameObject.FindGameObjectWithTag("Player");
-            temp.transform.SetParent(null,true);
+            player = GameObject.FindGameObjectWithTag("Player");
+            player.transform.SetParent(null,true);
             // The scale is set to 0.5 on exit because the player loses the seat's scaling after
             // unparenting.
-            temp.transform.localScale = new Vector3(.5f, .5f, .5f);
-            temp.transform.position = seat.transform.position;
-            temp.transform.rotation = Quaternion.identity;
+            player.transform.localScale = new Vector3(.5f, .5f, .5f);
+            player.transform.position = seat.transform.position;
+            player.transform.rotation = Quaternion.identity;
             transform.root.GetComponent<Rigidbody>().useGravity = true;
         }
         // The camera being active means the player is mounted, so controls come back; otherwise
@@ -100,14 +100,14 @@ public class DragonDetectPlayer : MonoBehaviour
     public void ComponentsStatus(bool active)
     {
         AIContoller.manager.playerCamera.GetComponent<Camera>().enabled = active;
-        temp.GetComponent<Invector.CharacterController.vThirdPersonController>().enabled = active;
-        temp.GetComponent<Rigidbody>().isKinematic = !active;
-        temp.GetComponent<Collider>().enabled = active;
+        player.GetComponent<Invector.CharacterController.vThirdPersonController>().enabled = active;
+        player.GetComponent<Rigidbody>().isKinematic = !active;
+        player.GetComponent<Collider>().enabled = active;
         HeliCam.SetActive(!active);
         if (active)
         {
-            // Releasing temp after dismount means the next boarding must set it again.
-            temp = null;
+            // Releasing player after dismount means the next boarding must set it again.
+            player = null;
         }
     }
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class HelicopterDetectPlayer : MonoBehaviour
 {
     public GameObject HeliCam, DriveButton;
-    private GameObject temp;
+    private GameObject player;
 
     // Use this for initialization
     void Start()
@@ -20,7 +20,7 @@ public class HelicopterDetectPlayer : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            temp = other.gameObject;
+            player = other.gameObject;
             DriveButton.SetActive(true);
         }
     }
@@ -29,7 +29,7 @@ public class HelicopterDetectPlayer : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            temp = null;
+            player = null;
             DriveButton.SetActive(false);
         }
     }
@@ -43,17 +43,17 @@ public class HelicopterDetectPlayer : MonoBehaviour
         GameObject exit = gameObject;
         if (seat.transform.childCount == 0)
         {
-            // temp is set only by the trigger, so the player must be in range when this is
+            // player is set only by the trigger, so they must be in range when this is
             // clicked.
-            temp.transform.SetParent(seat.transform);
-            temp.transform.position = seat.transform.position;
-            temp.transform.rotation = seat.transform.rotation;
+            player.transform.SetParent(seat.transform);
+            player.transform.position = seat.transform.position;
+            player.transform.rotation = seat.transform.rotation;
         }
         else
         {
-            temp.transform.SetParent(null);
-            temp.transform.position = exit.transform.position;
-            temp.transform.rotation = exit.transform.rotation;
+            player.transform.SetParent(null);
+            player.transform.position = exit.transform.position;
+            player.transform.rotation = exit.transform.rotation;
             // Gravity is turned back on when leaving, but boarding here does not turn it off.
             transform.root.GetComponent<Rigidbody>().useGravity = true;
         }
@@ -67,9 +67,9 @@ public class HelicopterDetectPlayer : MonoBehaviour
     public void ComponentsStatus(bool active)
     {
         AIContoller.manager.playerCamera.GetComponent<Camera>().enabled = active;
-        temp.GetComponent<Invector.CharacterController.vThirdPersonController>().enabled = active;
-        temp.GetComponent<Rigidbody>().isKinematic = !active;
-        temp.GetComponent<Collider>().enabled = active;
+        player.GetComponent<Invector.CharacterController.vThirdPersonController>().enabled = active;
+        player.GetComponent<Rigidbody>().isKinematic = !active;
+        player.GetComponent<Collider>().enabled = active;
         HeliCam.SetActive(!active);
     }
 }

@@ -3,15 +3,15 @@ using System.Collections;
 
 public class MiniMapCameraSwitch : MonoBehaviour {
 
-	GameObject temp;
+	GameObject inventory;
 	void OnEnable()
 	{
 		// The inventory is hidden for one second while the minimap canvas settles, then shown
 		// again.
-		temp = GameObject.FindGameObjectWithTag("Inventory");
-		if (temp)
+		inventory = GameObject.FindGameObjectWithTag("Inventory");
+		if (inventory)
 		{
-			temp.SetActive(false);
+			inventory.SetActive(false);
 		}
 
 		StartCoroutine(wait());
@@ -26,9 +26,9 @@ public class MiniMapCameraSwitch : MonoBehaviour {
 	IEnumerator wait()
 	{
 		yield return new WaitForSeconds(1.0f);
-		if (temp)
+		if (inventory)
 		{
-			temp.SetActive(true);
+			inventory.SetActive(true);
 		}
 	}
 }

@@ -6,7 +6,7 @@ public class PlaneDetectPlayer : MonoBehaviour {
 
 	public GameObject HeliCam;
 	public GameObject DriveButton;
-	GameObject temp;
+	GameObject player;
 	bool NotOnTerrain;
 	RaycastHit hit;
 
@@ -43,7 +43,7 @@ public class PlaneDetectPlayer : MonoBehaviour {
 	{
 		if (other.tag =="Player")
 		{
-			temp = other.gameObject;
+			player = other.gameObject;
 			DriveButton.SetActive(true);
 		}
 	}
@@ -51,7 +51,7 @@ public class PlaneDetectPlayer : MonoBehaviour {
 	{
 		if (other.tag == "Player")
 		{
-			temp = null;
+			player = null;
 			DriveButton.SetActive(false);
 		}
 	}
@@ -62,27 +62,27 @@ public class PlaneDetectPlayer : MonoBehaviour {
 
 		// The helicopter camera follows the plane's root.
 		HeliCam.GetComponent<FollowTargetCamera>().Target = this.transform.root.gameObject.transform;
-		GameObject mainParent = this.gameObject;
+		GameObject seat = this.gameObject;
 
 		// No children means the player is not on board yet, so this click boards; otherwise it
 		// exits.
-		if (mainParent.transform.childCount == 0)
+		if (seat.transform.childCount == 0)
 		{
-			temp = GameObject.FindGameObjectWithTag("Player");
+			player = GameObject.FindGameObjectWithTag("Player");
 			// false keeps local values, so the player is then placed on this object.
-			temp.transform.SetParent(mainParent.transform, false);
-			temp.transform.position = mainParent.transform.position;
-			temp.transform.rotation = mainParent.transform.rotation;
+			player.transform.SetParent(seat.transform, false);
+			player.transform.position = seat.transform.position;
+			player.transform.rotation = seat.transform.rotation;
 			this.transform.root.GetComponent<Rigidbody>().useGravity = false;
 		}
 		else
 		{
-			temp = GameObject.FindGameObjectWithTag("Player");
-			temp.transform.SetParent(null, true);
+			player = GameObject.FindGameObjectWithTag("Player");
+			player.transform.SetParent(null, true);
 			// Resets scale after unparenting, where the world scale was kept.
-			temp.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-			temp.transform.position = mainParent.transform.position;
-			temp.transform.rotation = Quaternion.identity;
+			player.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+			player.transform.position = seat.transform.position;
+			player.transform.rotation = Quaternion.identity;
 			this.transform.root.GetComponent<Rigidbody>().useGravity = true;
 		}
 
@@ -96,15 +96,15 @@ public class PlaneDetectPlayer : MonoBehaviour {
 		// Player physics turns kinematic and its collider off while seated, so it rides with the
 		// plane.
 		AIContoller.manager.playerCamera.GetComponent<Camera>().enabled = active;
-		temp.GetComponent<vThirdPersonController>().enabled = active;
-		temp.GetComponent<Rigidbody>().isKinematic = !active;
-		temp.GetComponent<Collider>().enabled = active;
+		player.GetComponent<vThirdPersonController>().enabled = active;
+		player.GetComponent<Rigidbody>().isKinematic = !active;
+		player.GetComponent<Collider>().enabled = active;
 		HeliCam.SetActive(!active);
 
 		if (active)
 		{
 			// Cleared on exit so later triggers start fresh.
-			temp = null;
+			player = null;
 		}
 	}
 

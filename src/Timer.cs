@@ -8,12 +8,12 @@ public class Timer : MonoBehaviour
     public Text value;
     public bool coolingDown;
     public float waitTime;
-    float temp;
+    float timeLeft;
 
 
     void Start()
     {
-        temp = waitTime;
+        timeLeft = waitTime;
     }
 
     void Update()
@@ -23,8 +23,8 @@ public class Timer : MonoBehaviour
             // Drains the fill from 1 to 0 over waitTime seconds, e.g. 30 seconds loses about 0.033
             // per second.
             cooldown.fillAmount -= 1 / waitTime * Time.deltaTime;
-            temp -= Time.deltaTime;
-            value.text = string.Empty + (int)temp;
+            timeLeft -= Time.deltaTime;
+            value.text = string.Empty + (int)timeLeft;
         }
         // Checked even when not cooling down, so an empty fill ends the mission right away.
         if (cooldown.fillAmount < 0.01)
