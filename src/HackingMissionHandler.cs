@@ -7,7 +7,7 @@ public class HackingMissionHandler : MonoBehaviour
     public GameObject MSHGO,AttemptsText;
     public GameObject MyParent;
     public Button FinishButton;
-    int m1,m2,ans;
+    int first,step,ans;
     public GameObject[] questionsgroups;
     int[] array = new int[4];
     // Use this for initialization
@@ -19,20 +19,20 @@ public class HackingMissionHandler : MonoBehaviour
     private void OnEnable()
     {
         // Start value and step are each from 1 to 9; the int Range upper bound is excluded.
-        m1 = Random.Range(1, 10);
-        m2 = Random.Range(1, 10);
+        first = Random.Range(1, 10);
+        step = Random.Range(1, 10);
         // Half the time the puzzle is a geometric sequence, otherwise an arithmetic one.
         int rnd = Random.Range(0, 2);
         switch (rnd)
         {
             case 0:
                 {
-                    multiplay(3, m1);
+                    multiply(3, first);
                     break;
                 }
             case 1:
                 {
-                    add(3, m1);
+                    add(3, first);
                     break;
                 }
         }
@@ -53,16 +53,16 @@ public class HackingMissionHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Children 3, 2, 1 show the first three terms; the fourth becomes the answer. Example: m1 2,
-    /// m2 3 shows 2, 6, 18, answer 54.
+    /// Children 3, 2, 1 show the first three terms; the fourth becomes the answer. Example: first
+    /// 2, step 3 shows 2, 6, 18, answer 54.
     /// </summary>
-    void multiplay(int no, int value)
+    void multiply(int no, int value)
     {
         if (no > 0)
         {
             transform.GetChild(no).GetComponent<Text>().text = string.Empty + value;
-            value *= m2;
-            multiplay(no -= 1, value);
+            value *= step;
+            multiply(no - 1, value);
         }
         else
         {
@@ -71,7 +71,7 @@ public class HackingMissionHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Same fill order with addition: m1 2, m2 3 shows 2, 5, 8, answer 11.
+    /// Same fill order with addition: first 2, step 3 shows 2, 5, 8, answer 11.
     /// </summary>
     void add(int no, int value)
     {
@@ -79,8 +79,8 @@ public class HackingMissionHandler : MonoBehaviour
         if (no > 0)
         {
             transform.GetChild(no).GetComponent<Text>().text =string.Empty + value;
-            value+= m2;
-            add(no -= 1, value);
+            value+= step;
+            add(no - 1, value);
         }
         else
         {
@@ -93,7 +93,7 @@ public class HackingMissionHandler : MonoBehaviour
         // Compared as exact text, so spaces or a leading zero count as wrong.
         if (transform.GetChild(0).GetComponent<InputField>().text.Equals(string.Empty + ans))
         {
-            MissionSystemHandler.HackingWriteAnswers++;
+            MissionSystemHandler.HackingRightAnswers++;
         }
         else
         {
@@ -114,7 +114,7 @@ public class HackingMissionHandler : MonoBehaviour
     public void GoSignIn()
     {
         // Passing needs all four right answers.
-        if (MissionSystemHandler.HackingWriteAnswers > 3)
+        if (MissionSystemHandler.HackingRightAnswers > 3)
         {
             MissionSystemHandler.currentlevel++;
             MyParent.SetActive(false);
@@ -130,7 +130,7 @@ public class HackingMissionHandler : MonoBehaviour
             questionsgroups[1].SetActive(false);
             questionsgroups[2].SetActive(false);
             questionsgroups[3].SetActive(false);
-            MissionSystemHandler.HackingWriteAnswers = 0;
+            MissionSystemHandler.HackingRightAnswers = 0;
             MissionSystemHandler.HackingCounter = 0;
         }
         else

@@ -6,7 +6,7 @@ public class MissionSystemHandler : MonoBehaviour {
 	public GameObject VideoPlayer;
 	public GameObject Player;
 	public static int HackingCounter;
-	public static int HackingWriteAnswers;
+	public static int HackingRightAnswers;
 	public static int RemainingChances;
 
 	public static GameObject me;

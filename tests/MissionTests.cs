@@ -130,7 +130,7 @@ public class MissionTests : GameTest
 
 		Assert.Equal("Attempts Remain : 0", groups[0].AttemptsText.GetComponent<Text>().text);
 		Assert.Equal(new[] { true, false, false, false }, groups.Select(g => g.gameObject.activeSelf));
-		Assert.Equal((0, 0, true), (MissionSystemHandler.HackingCounter, MissionSystemHandler.HackingWriteAnswers, groups[0].MyParent.activeSelf));
+		Assert.Equal((0, 0, true), (MissionSystemHandler.HackingCounter, MissionSystemHandler.HackingRightAnswers, groups[0].MyParent.activeSelf));
 		groups[0].GoSignIn();
 		Assert.Equal((0, false, true), (MissionSystemHandler.currentlevel, groups[0].MyParent.activeSelf, groups[0].MSHGO.activeSelf));
 	}
