@@ -15,27 +15,27 @@ public class DragonDetectPlayer : MonoBehaviour
         {
 
             // Climbing is capped below height 45; descent has no lower limit here.
-            if (transform.root.transform.position.y < 45 && CnControls.CnInputManager.GetAxis("Vertical") > 0)
+            if (transform.root.position.y < 45 && CnControls.CnInputManager.GetAxis("Vertical") > 0)
             {
                 // Vertical input moves up or down at 10 units per second at full input.
-                transform.root.transform.Translate(Vector3.up * CnControls.CnInputManager.GetAxis("Vertical") * 10 * Time.deltaTime);
+                transform.root.Translate(Vector3.up * CnControls.CnInputManager.GetAxis("Vertical") * 10 * Time.deltaTime);
             }
             else if (CnControls.CnInputManager.GetAxis("Vertical") < 0)
             {
-                transform.root.transform.Translate(Vector3.up * CnControls.CnInputManager.GetAxis("Vertical") * 10 * Time.deltaTime);
+                transform.root.Translate(Vector3.up * CnControls.CnInputManager.GetAxis("Vertical") * 10 * Time.deltaTime);
 
             }
             // Horizontal input turns at 40 degrees per second.
-            transform.root.transform.Rotate(Vector3.up * CnControls.CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
+            transform.root.Rotate(Vector3.up * CnControls.CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
 
-            transform.root.transform.Translate(Vector3.forward * CnControls.CnInputManager.GetAxis("Vertical_2") * 10 * Time.deltaTime);
-            transform.root.transform.Translate(Vector3.left * CnControls.CnInputManager.GetAxis("Horizontal_2") * -10 * Time.deltaTime);
+            transform.root.Translate(Vector3.forward * CnControls.CnInputManager.GetAxis("Vertical_2") * 10 * Time.deltaTime);
+            transform.root.Translate(Vector3.left * CnControls.CnInputManager.GetAxis("Horizontal_2") * -10 * Time.deltaTime);
         }
 
         // Once plane mode starts, the craft always moves forward at 10 units per second.
         if (!firstclickonflyPlane)
         {
-            transform.root.transform.Translate(Vector3.forward * 10 * Time.deltaTime);
+            transform.root.Translate(Vector3.forward * 10 * Time.deltaTime);
         }
     }
     private void OnTriggerEnter(Collider other)
@@ -61,7 +61,7 @@ public class DragonDetectPlayer : MonoBehaviour
     {
         // flyID 2 marks the dragon for GameUI.
         GameUI.flyID = 2;
-        HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root.gameObject.transform;
+        HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root;
 
         GameObject seat = this.gameObject;
         // An empty seat means boarding; a child in the seat means the player is getting off.
@@ -114,7 +114,7 @@ public class DragonDetectPlayer : MonoBehaviour
     public void onClickFly()
     {
         // Take-off is allowed only once; after it, Update reads the flight input.
-        if ((firstclickonfly))
+        if (firstclickonfly)
         {
         // Only the object named RedDragon has the take-off animation.
         if (transform.root.name == "RedDragon")

@@ -13,7 +13,7 @@ public class HackingMissionHandler : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        gameObject.transform.GetChild(0).GetComponent<InputField>().text = string.Empty;
+        transform.GetChild(0).GetComponent<InputField>().text = string.Empty;
     }
 
     private void OnEnable()

@@ -36,7 +36,7 @@ public class HelicopterDetectPlayer : MonoBehaviour
     public void OnClickDriveHeli()
     {
         GameUI.flyID = 0;
-        HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root.gameObject.transform;
+        HeliCam.GetComponent<FollowTargetCamera>().Target = transform.root;
 
         // The helicopter needs a child named Sit Point under its root.
         GameObject seat =transform.root.Find("Sit Point").gameObject;

@@ -31,6 +31,6 @@ public class InventoryButtonsActivator : MonoBehaviour
         yield return new WaitForSeconds(1);
         inventory.SetActive(true);
         // Turning off the component ends the update loop once the inventory has been shown again.
-        GetComponent<InventoryButtonsActivator>().enabled = false;
+        enabled = false;
     }
 }

@@ -9,13 +9,13 @@ public class LoadingPanelHandler : MonoBehaviour {
 	{
 		if (GameObject.FindGameObjectWithTag("Inventory"))
 		{
-			inventory = GameObject.FindGameObjectWithTag("Inventory").gameObject;
+			inventory = GameObject.FindGameObjectWithTag("Inventory");
 			PlayerWantedLevelHandler.Inventory_Temp = inventory;
 			inventory.SetActive(false);
 		}
 		if (GameObject.FindGameObjectWithTag("MiniMap"))
 		{
-			minimap = GameObject.FindGameObjectWithTag("MiniMap").gameObject;
+			minimap = GameObject.FindGameObjectWithTag("MiniMap");
 			minimap.SetActive(false);
 		}
 

@@ -19,18 +19,18 @@ public class PlaneDetectPlayer : MonoBehaviour {
 		{
 			if (CnInputManager.GetAxis("Vertical")>0)
 			{
-				this.transform.root.transform.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * -10 * Time.deltaTime);
+				this.transform.root.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * -10 * Time.deltaTime);
 			}
-			else	if (this.transform .root .transform.position.y <45 && CnInputManager.GetAxis("Vertical")<0)
+			else	if (this.transform.root.position.y <45 && CnInputManager.GetAxis("Vertical")<0)
 				{
-					this.transform.root.transform.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * -10 * Time.deltaTime);
+					this.transform.root.Translate(Vector3.up * CnInputManager.GetAxis("Vertical") * -10 * Time.deltaTime);
 				}
-			this.transform.root.transform.Rotate(Vector3.up * CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
+			this.transform.root.Rotate(Vector3.up * CnInputManager.GetAxis("Horizontal") * 40 * Time.deltaTime);
 		}
 
 		// Once flying, the plane moves forward 10 units per second continuously.
 		if (!firstclickonflyPlane)
-			this.transform.root.transform.Translate(Vector3.forward *  10 * Time.deltaTime);
+			this.transform.root.Translate(Vector3.forward *  10 * Time.deltaTime);
 	}
 
 	/// <summary>
@@ -61,7 +61,7 @@ public class PlaneDetectPlayer : MonoBehaviour {
 		GameUI.flyID = 2;
 
 		// The helicopter camera follows the plane's root.
-		HeliCam.GetComponent<FollowTargetCamera>().Target = this.transform.root.gameObject.transform;
+		HeliCam.GetComponent<FollowTargetCamera>().Target = this.transform.root;
 		GameObject seat = this.gameObject;
 
 		// No children means the player is not on board yet, so this click boards; otherwise it

@@ -32,8 +32,8 @@ public class PoliceCarAI : MonoBehaviour
             transform.root.GetComponent<AIVehicle>().enabled = false;
             transform.root.GetComponent<VehicleControl>().enabled = false;
             transform.root.GetComponent<CarComponents>().enabled = false;
-            transform.root.transform.LookAt(player.transform);
-            if (Vector3.Distance(transform.root.transform.position, player.transform.position) > 2)
+            transform.root.LookAt(player.transform);
+            if (Vector3.Distance(transform.root.position, player.transform.position) > 2)
             {
                 // Moves at 0.5 units per second, starting from this object's position rather than
                 // the root's.

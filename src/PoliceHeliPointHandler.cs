@@ -10,11 +10,10 @@ public class PoliceHeliPointHandler : MonoBehaviour {
 		if(transform.childCount<1)
 		{
 			PlayerWantedLevelHandler.wantedlevel=0;
-			GameObject _heli= GameObject.Instantiate(Heli) as GameObject;
-			_heli.transform.SetParent(gameObject.transform);
-			GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerWantedLevelHandler>().Heli=_heli;
+			GameObject heli= Instantiate(Heli);
+			heli.transform.SetParent(transform);
+			GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerWantedLevelHandler>().Heli=heli;
 
 		}
 	}
-	public PoliceHeliPointHandler () {}
 }

@@ -69,7 +69,7 @@ public class RCCGetInCAr : MonoBehaviour {
     {
         // Passing false keeps the local values, so the position is set again just below.
         transform.SetParent(null,false);
-        transform.position = handle.gameObject.transform.position;
+        transform.position = handle.transform.position;
         transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         transform.GetComponent<Invector.CharacterController.vThirdPersonController>().enabled = true;
         CarCamera.SetActive(false);
