@@ -4,7 +4,7 @@ public class AIHeliFiring : MonoBehaviour
 {
 
     public float FireRate;
-    int x;
+    int steps;
     public GameObject muzzle;
     /// <summary>
     /// Static, so it starts or stops every helicopter at once, and each Start sets it back to true.
@@ -14,16 +14,16 @@ public class AIHeliFiring : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        x = 0;
+        steps = 0;
         fire = true;
     }
     void FixedUpdate()
     {
         if (fire == true)
         {
-            // Fires on physics steps where x is a multiple of FireRate. With FireRate 25 and a
+            // Fires on physics steps whose count is a multiple of FireRate. With FireRate 25 and a
             // 0.02 s step, it fires every half second. A FireRate of 0 never fires.
-            if (x % FireRate == 0)
+            if (steps % FireRate == 0)
             {
                 if (muzzle)
                 {
@@ -41,7 +41,7 @@ public class AIHeliFiring : MonoBehaviour
                     }
                 }
             }
-            x++;
+            steps++;
         }
        
     }

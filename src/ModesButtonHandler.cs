@@ -16,14 +16,14 @@ public class ModesButtonHandler : MonoBehaviour {
     /// <summary>
     /// Index of the shown button, cycled through 0..2 by the arrows.
     /// </summary>
-    int x = 0;
+    int shown = 0;
   
 
     private void OnEnable()
     {
         // Resets the time scale to normal so the menu runs even if time was left at zero.
         Time.timeScale = 1;
-        x = 0;
+        shown = 0;
         data = FindObjectOfType<PlayfabFacebookAuthExample>().GetComponent<PlayfabFacebookAuthExample>();
        
 
@@ -35,11 +35,11 @@ public class ModesButtonHandler : MonoBehaviour {
     public void OnClickArrowRight()
     {
         
-        x += 1;
-        // Wraps at 2 whatever the length of btns; Changebtn takes x modulo that length.
-        if (x > 2)
+        shown += 1;
+        // Wraps at 2 whatever the length of btns; Changebtn takes shown modulo that length.
+        if (shown > 2)
         {
-            x = 0;
+            shown = 0;
             
         }
 
@@ -51,10 +51,10 @@ public class ModesButtonHandler : MonoBehaviour {
 
     public void OnClickArrowLeft()
     {
-        x -= 1;
-        if (x < 0)
+        shown -= 1;
+        if (shown < 0)
         {
-            x = 2;
+            shown = 2;
           
         }
 
@@ -69,7 +69,7 @@ public class ModesButtonHandler : MonoBehaviour {
         for (int i = 0; i < btns.Length; i++)
         {
             // Exactly one button ends up active.
-            if (i == x % btns.Length)
+            if (i == shown % btns.Length)
             {
 
                 btns[i].SetActive(true);

@@ -9,7 +9,7 @@ public class PoliceCarGunFocus : MonoBehaviour
     /// </summary>
     public float FireRate;
     RaycastHit hit;
-    int x;
+    int frames;
 
     // Use this for initialization
     void Start ()
@@ -21,7 +21,7 @@ public class PoliceCarGunFocus : MonoBehaviour
 	void Update ()
     {
         transform.LookAt(player.transform);
-        if (x % FireRate == 0)
+        if (frames % FireRate == 0)
         {
             Vector3 fwd = transform.TransformDirection(Vector3.forward);
             // Only hits within 10 units count, and damage is sent to the root of whatever was hit.
@@ -33,6 +33,6 @@ public class PoliceCarGunFocus : MonoBehaviour
                 }
             }
         }
-        x++;
+        frames++;
     }
 }
