@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Change_Animation : MonoBehaviour
 {
-    private float currentTime;
+    private float nextDanceTime;
     private Animator anim;
     public float idleTime = 0.1f;
     // Use this for initialization
@@ -10,17 +10,17 @@ public class Change_Animation : MonoBehaviour
     {
         anim = GetComponent<Animator>();
         // The first dance can start only after idleTime has passed.
-        currentTime = Time.time + idleTime;
+        nextDanceTime = Time.time + idleTime;
     }
 
     void Update()
     {
         // Dance starts when no key was pressed this frame and forward input is at most 0.1,
         // rechecked every idleTime seconds.
-        if (!Input.anyKeyDown && anim.GetFloat("InputVertical") <= 0.1f && Time.time > currentTime)
+        if (!Input.anyKeyDown && anim.GetFloat("InputVertical") <= 0.1f && Time.time > nextDanceTime)
         {
             anim.SetBool("Dance", true);
-            currentTime = Time.time + idleTime;
+            nextDanceTime = Time.time + idleTime;
         }
         if (Input.anyKeyDown)
         {

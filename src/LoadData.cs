@@ -130,8 +130,7 @@ public class LoadData : MonoBehaviour
         vItemManager itemManager = GetComponent<vItemManager>();
         if (itemManager != null)
         {
-            Dictionary<string, string> dic = data.storeitems;
-            foreach (KeyValuePair<string, string> entry in dic)
+            foreach (KeyValuePair<string, string> entry in data.storeitems)
             {
                 // Store keys must be numeric item ids, or int.Parse throws.
                 ItemReference item = new ItemReference(int.Parse(entry.Key));
@@ -240,8 +239,7 @@ public class LoadData : MonoBehaviour
         vItemManager itemManager = GetComponent<vItemManager>();
         if (itemManager != null)
         {
-            Dictionary<string, string> dic = data.playeritems;
-            foreach (KeyValuePair<string, string> entry in dic)
+            foreach (KeyValuePair<string, string> entry in data.playeritems)
             {
                 ItemReference item = new ItemReference(int.Parse(entry.Value));
                
