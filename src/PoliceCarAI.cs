@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PoliceCarAI : MonoBehaviour
 {
-    GameObject player,temp;
+    GameObject player;
     GameObject policeparent;
     bool startfollow,donotice;
     RaycastHit hit;
